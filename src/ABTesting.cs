@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class ABTesting : MonoBehaviour {
+
+	public int ngroups;
+	public int[] repartitions;
+	
+	private int group_ = 0;
+	/// <summary>
+	/// Group 0 doubles as "not yet assigned", so a player in group 0 is re-read from PlayerPrefs,
+	/// and re-rolled when the stored value is still 0.
+	/// </summary>
+	public int group {
+		get{
+			if(group_ == 0){
+				group_ = PlayerPrefs.GetInt ("abtesting_group");
+				if(group_ == 0){
+					int nparts = 0;
+					foreach(int p in repartitions){
+						nparts += p;
+					}
+					// Weighted pick: repartitions {1,3} give nparts=4, where rand 0 selects group
+					// 0 and rand 1..3 select group 1.
+					int rand = Random.Range(0,nparts);
+					for(int i = 0 ; i < ngroups ; i++){
+						if(rand < repartitions[i]){
+							group_ = i;
+							break;
+						}else{
+							rand -= repartitions[i];
+						}
+					}
+					PlayerPrefs.SetInt("abtesting_group",group_);
+					PlayerPrefs.Save();
+				}
+			}
+			return group_;
+		}
+	}
+
+
+	public string version;
+
+
+	void Awake () {
+		PluginScript.Instance.track("ABTesting/group"+group+"/version"+version);
+	}
+
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+using System;
+using System.Text;
+
+/// <summary>
+/// Editor-side checks over the level text files under Assets/Resources/levels.
+/// </summary>
+public class VerifWords {
+	public static string[] nameFile;
+
+	/// <summary>
+	/// Fills nameFile with base names, packed at the front; skipped entries leave null slots at the
+	/// end, which is why callers stop or skip on null.
+	/// </summary>
+	public static void fileName () {
+		string[] files = System.IO.Directory.GetFiles("Assets/Resources/levels");
+		nameFile = new string[files.Length];
+		int inc = 0;
+		for(int i=0;i<files.Length;i++) {
+			if (files[i] != null) {
+				// Splits on backslash, so arrTmp[1] is the file name only when GetFiles returns
+				// backslash-separated paths.
+				string[] arrTmp = files[i].Split("\\".ToCharArray ());
+				// Names ending in 'a' are skipped; inc shifts later names down so no gap is left.
+				if (arrTmp[1][arrTmp[1].Length-1] != 'a') {
+					nameFile[i-inc] = arrTmp[1].Split(".".ToCharArray())[0].ToString();
+				} else {
+					inc++;
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Logs every level line that splits into fewer than 2 or more than 10 '|' fields.
+	/// </summary>
+	public static void verif() {
+		Debug.Log("debut verif word");
+		VerifWords.fileName ();
+		foreach (string s in nameFile) {
+			if (s== null) {
+				// The first null marks the end of the packed names.
+				break;
+			}
+			Debug.Log(s);
+			TextAsset txt = (TextAsset)Resources.Load("levels/" + s, typeof(TextAsset));
+			string content = txt.ToString();
+			// Levels inside one file are separated by '@'.
+			string[] levels = content.Split("@".ToCharArray());
+			for(int i = 0 ; i<levels.Length ; i++)
+			{
+				string[] lines = levels[i].ToString().Split("\n".ToCharArray());
+				for(int j=0; j<lines.Length; j++)
+				{
+					// A blank line ends the scan of the current level.
+					if(lines[j].ToString().Trim() == string.Empty)
+					{break;}
+					string[] chaine = lines[j].ToString().Split("|".ToCharArray());
+					if (chaine.Length <= 1 || chaine.Length > 10) {
+						Debug.Log(s);
+						Debug.Log(lines[j]);
+					}
+				}
+			}
+		}
+		Debug.Log("fin verif word");
+	}
+
+	/// <summary>
+	/// Rewrites each level file into NewLevels, using decomposed form for names starting "el" and
+	/// composed form for all others.
+	/// </summary>
+	public static  void createNewLevel() {
+	
+		VerifWords.fileName ();
+		for (int i = 0; i<nameFile.Length; i++)
+		{
+			if(nameFile[i] == null || nameFile[i].ToString().Trim() == string.Empty) continue;
+			
+			string str1 = WorkAround.IO.File.ReadAllText("Assets/Resources/levels/" + nameFile[i] + ".txt");
+			// Substring(0,2) throws on a one-character name.
+			if(nameFile[i].Substring(0,2)=="el") {
+				Debug.Log ("formD : " + nameFile[i]);
+				str1 = str1.Normalize(NormalizationForm.FormD);
+
+			} else {
+				str1 = str1.Normalize(NormalizationForm.FormC);
+				Debug.Log ("formC : " + nameFile[i]);
+			}
+			WorkAround.IO.File.WriteAllText("Assets/Resources/NewLevels/" + nameFile[i] + ".txt", str1);
+		}
+	}
+}

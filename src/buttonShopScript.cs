@@ -1,0 +1,157 @@
+using UnityEngine;
+
+public class buttonShopScript : MonoBehaviour {
+
+	public GlobalEnums.enumButtonShop buttonShop;
+
+	private shopScript parent;
+	private GameObject panelDial;
+	// Use this for initialization
+	void Start () {
+		parent = this.transform.parent.GetComponent<shopScript>();
+		panelDial = GameObject.Find("PanelDial");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Clicks during the shop animation are dropped so one tap cannot buy twice mid-animation.
+	/// </summary>
+	void OnClick(){
+		if(parent.inAnimation)return;
+		gain(buttonShop);
+		parent.Refresh();
+		// Saved after every click, including one refused for lack of coins.
+		ManagerPref.Instance.savePrefUser();
+	}
+
+	/// <summary>
+	/// Each purchase checks coins against its price first; short of coins it shows the dialog and
+	/// changes nothing. coinsUsed counts purchases, not coins spent.
+	/// </summary>
+	void gain(GlobalEnums.enumButtonShop button){
+		switch (button) {
+			case GlobalEnums.enumButtonShop.All:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.allPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+					break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.allPrice;
+					GlobalVars.Instance.coinsUsed++;
+					GlobalVars.Instance.hint_all ++;
+					parent.animation(parent.SpriteAll);
+					PluginScript.Instance.track("Shop/All");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+					break;
+				}
+			case GlobalEnums.enumButtonShop.Word:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.wordPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+				break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.wordPrice;
+					GlobalVars.Instance.coinsUsed++;
+					GlobalVars.Instance.hint_word++;
+					parent.animation(parent.SpriteWord);
+					PluginScript.Instance.track("Shop/Word");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+				break;
+				}
+			case GlobalEnums.enumButtonShop.Letters:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.lettersPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+				break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.lettersPrice;
+					GlobalVars.Instance.coinsUsed++;
+					GlobalVars.Instance.hint_letters++;
+					parent.animation(parent.SpriteLetters);
+					PluginScript.Instance.track("Shop/Letters");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+				break;
+				}
+			case GlobalEnums.enumButtonShop.FirstLetter:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.firstLetterPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+				break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.firstLetterPrice;
+					GlobalVars.Instance.coinsUsed++;
+					GlobalVars.Instance.hint_first_letter++;
+					parent.animation(parent.SpriteFirstLetter);
+					PluginScript.Instance.track("Shop/FirstLetter");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+				break;
+				}
+			// One price buys one of each of the four hint kinds.
+			case GlobalEnums.enumButtonShop.All_Hint:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.allHintPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+				break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.allHintPrice;
+					GlobalVars.Instance.coinsUsed++;
+					GlobalVars.Instance.hint_all ++;
+					GlobalVars.Instance.hint_word++;
+					GlobalVars.Instance.hint_letters++;
+					GlobalVars.Instance.hint_first_letter++;
+					parent.animation(parent.SpriteAll);
+					parent.animation(parent.SpriteWord);
+					parent.animation(parent.SpriteLetters);
+					parent.animation(parent.SpriteFirstLetter);
+					PluginScript.Instance.track("Shop/AllHints");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+				break;
+				}
+			// Gives two different hint kinds at random out of four.
+			case GlobalEnums.enumButtonShop.Random_Hint:
+				if(GlobalVars.Instance.coins < GlobalVars.Instance.randomHintPrice){
+					panelDial.GetComponent<dialScript>().notEnoughCoins();
+					panelDial.GetComponent<dialScript>().show(true);
+				break;
+				}else{
+					GlobalVars.Instance.coins -= GlobalVars.Instance.randomHintPrice;
+					GlobalVars.Instance.coinsUsed++;
+					int tempInt1 = 0;
+					int tempInt2 = 0;
+					// tempInt1 starts at 0 and the loop repeats while the draw equals the last
+					// one, so the first pick is never kind 0 and the second always differs from
+					// the first: hint_all is granted only as the second pick.
+					for(int i = 0; i < 2; i++){
+						for(; tempInt2 == tempInt1;){
+							tempInt2 = Random.Range(0, 4);
+						}
+						tempInt1 = tempInt2;
+			
+						if(tempInt2 == 0){
+							GlobalVars.Instance.hint_all++;
+							parent.animation(parent.SpriteAll);
+						}
+						else if(tempInt2 == 1){
+							GlobalVars.Instance.hint_word++;
+							parent.animation(parent.SpriteWord);
+						}
+						else if(tempInt2 == 2){
+							GlobalVars.Instance.hint_letters++;
+							parent.animation(parent.SpriteLetters);
+						}
+						else if(tempInt2 == 3){
+							GlobalVars.Instance.hint_first_letter++;
+							parent.animation(parent.SpriteFirstLetter);
+						}
+					}
+					PluginScript.Instance.track("Shop/RandomHints");
+					SoundManager.Instance.play3DSound(SoundType.fairy);
+				break;
+				}
+		}
+	}
+}
