@@ -127,4 +127,30 @@ namespace GlobalEnums
 		
 		None
 	}
+
+	public enum enumGame
+	{
+		Challenge,
+		TimeAttack
+	}
+
+	/// <summary>
+	/// saveAllData and onCloudFinish loop over every value.
+	/// </summary>
+	public enum enumDifficulty
+	{
+		Easy,
+		Medium,
+		Hard
+	}
+
+	public enum enumButtonShop
+	{
+		All,
+		Word,
+		Letters,
+		FirstLetter,
+		All_Hint,
+		Random_Hint
+	}
 }

@@ -1,0 +1,24 @@
+// Stands in for the maker's DialogButton: a button of a DialogBox that tells its handler when pressed.
+using UnityEngine;
+
+public class DialogButton : MonoBehaviour
+{
+	public interface ButtonEvent
+	{
+		void OnPress(DialogButton button);
+	}
+
+	public enum buttonType { DIALOGUE_CLOSE, DIALOGUE_VALID, DIALOGUE_YES, DIALOGUE_NO, DIALOGUE_ASK, DIALOGUE_NEWS }
+
+	public buttonType type;
+	public ButtonEvent handler;
+
+	// Sent by the engine on a click.
+	void OnClick()
+	{
+		if (handler != null)
+		{
+			handler.OnPress(this);
+		}
+	}
+}
