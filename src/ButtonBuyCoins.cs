@@ -17,11 +17,11 @@ public class ButtonBuyCoins : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clicks do nothing here; id and parent are unused in this class.
+	/// Buys this button's coin pack through the store.
 	/// </summary>
 	void OnClick()
 	{
-
+        parent.BuyInApp(id);
 	}
 
 }

@@ -54,6 +54,7 @@ public class buyCoinsScript : MonoBehaviour {
 	public void BuyInApp(string identifier){
 		int i=0;
 		PluginScript.Instance.track("InApp/buy/"+i);
+		PluginScript.Instance.buyInApp(identifier);
 	}
 	
 	

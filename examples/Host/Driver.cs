@@ -153,7 +153,7 @@ namespace Host
 				UISprite sprite = go.GetComponent<UISprite>();
 				if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  ").Append(path).Append(": [").Append(sprite.spriteName).Append("]\n");
 				UITexture texture = go.GetComponent<UITexture>();
-				if (texture != null && texture.enabled && texture.mainTexture != null) sb.Append("  ").Append(path).Append(": <").Append(texture.mainTexture.name).Append(' ').Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height).Append(">\n");
+				if (texture != null && texture.enabled && texture.mainTexture != null) sb.Append("  ").Append(path).Append(": <").Append(texture.mainTexture.name == "" ? "" : texture.mainTexture.name + " ").Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height).Append(">\n");
 				UICheckbox check = go.GetComponent<UICheckbox>();
 				if (check != null) sb.Append("  ").Append(path).Append(": (").Append(check.isChecked ? "x" : " ").Append(")\n");
 			}

@@ -144,7 +144,7 @@ namespace Host
 		}
 
 		/// <summary>The dialog panel both scenes hold, named as the scripts find it.</summary>
-		static dialScript Dial(GameObject root, bool home, UISprite playGames)
+		static dialScript Dial(GameObject root, bool home)
 		{
 			GameObject panel = Panel("PanelDial", root, true, 0, -450);
 			dialScript d = panel.AddComponent<dialScript>();
@@ -180,7 +180,8 @@ namespace Host
 			d.goGSconnect = connect;
 			d.GSachiev = GS("GSAchievements", B.GSAchievements, "res_achievements", 0).GetComponent<UIButton>();
 			d.GSleaderB = GS("GSLeaderboard", B.GSLeaderboard, "res_leaderboard", -50).GetComponent<UIButton>();
-			d.playGames_Button = playGames ?? Sprite("PlayGames", panel, "playgames", 2000, 140);
+			// Home's is the Play Games button of the main panel, set once that is built.
+			if (!home) d.playGames_Button = Sprite("PlayGames", panel, "playgames", 2000, 140);
 			return d;
 		}
 
@@ -264,6 +265,9 @@ namespace Host
 			Add<UIRoot>(root);
 			ManagerHome mh = root.AddComponent<ManagerHome>();
 
+			// The dialog first: its Start clears it before mainScript's Start shows the coins for the time away.
+			dialScript dial = Dial(root, true);
+			mh.PanelDial = dial.GetComponent<UIPanel>();
 			GameObject background = Panel("PanelBackground", root, true);
 			UITexture backgroundTexture = Add<UITexture>(Obj("Background", background), t => t.mainTexture = Art("background", 800, 480));
 			Add<CameraRatio>(GameObject.Find("Camera") ?? Obj("Camera", null), c => c.backgroundTexture = backgroundTexture);
@@ -311,7 +315,8 @@ namespace Host
 				s.sprite = Sprite("Badge", shopBtn, "ELM_Badge", 40, 20);
 				s.label = Label("BadgeCount", shopBtn, "", 40, 20);
 			});
-			GameObject language = HomeButton("Language", main, B.Language, null, -300, -200);
+			// On the background, so the language can be chosen from every menu.
+			GameObject language = HomeButton("Language", background, B.Language, null, -300, -200);
 			UISprite arrow = Sprite("Arrow", language, "ELM_Arrow", 60, 0);
 			Tween<TweenRotation>(arrow.gameObject, 0.3f).to = new Vector3(0, 0, 180);
 			Add<ButtonLanguageScript>(language, b =>
@@ -331,6 +336,7 @@ namespace Host
 			Add<AvailableOnPlatform>(services, a => { a.available = new bool[16]; a.available[(int)RuntimePlatform.Android] = true; });
 			UISprite playGames = services.GetComponent<UISprite>();
 			playGames.spriteName = "playgames";
+			dial.playGames_Button = playGames;
 			Add<PieceSecretScript>(Clickable("PieceSecret", main, 250, -120));
 			GameObject aotd = Clickable("AppOfDay_Texture", main, -250, -120);
 			UITexture aotdTexture = Add<UITexture>(aotd, t => t.enabled = false);
@@ -451,7 +457,6 @@ namespace Host
 			HomeButton("QuitNo", quit, B.QuitNo, "res_no", 80, -40);
 			mh.PanelQuit = quit.GetComponent<UIPanel>();
 
-			mh.PanelDial = Dial(root, true, playGames).GetComponent<UIPanel>();
 		}
 
 		static void Game()
@@ -553,7 +558,7 @@ namespace Host
 			GameButton("Back", buyCoins, B.Back, null, -350, 200);
 			mg.panelBuyCoins = buyCoins;
 
-			mg.dialPanel = Dial(root, false, null).gameObject;
+			mg.dialPanel = Dial(root, false).gameObject;
 		}
 	}
 }

@@ -34,7 +34,11 @@ namespace UnityEngine
 		/// <summary>Drops every object, coroutine and scene: a fresh engine, for tests.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			coroutines.Clear();
 			scenesByName.Clear();

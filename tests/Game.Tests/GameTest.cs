@@ -55,6 +55,32 @@ namespace Game.Tests
 			return driver;
 		}
 
+		/// <summary>What the game prints (the plugin stand-in's lines among it) while act runs.</summary>
+		protected static string Printed(Action act)
+		{
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			Debug.logInfo = true;
+			try
+			{
+				act();
+			}
+			finally
+			{
+				Console.SetOut(console);
+				Debug.logInfo = false;
+			}
+			return printed.ToString();
+		}
+
+		/// <summary>Coins and hints saved as ManagerPref.savePrefUser writes them.</summary>
+		protected static void User(int coins, int hints = 1)
+		{
+			PlayerPrefs.SetString("user", coins + "," + hints + "," + hints + "," + hints + "," + hints + ",0,0");
+			PlayerPrefs.Save();
+		}
+
 		protected T Get<T>(string path) where T : class { return driver.Find(path).GetComponent<T>(); }
 		protected string Text(string path) { return Get<UILabel>(path).text; }
 		protected GlobalVars Vars { get { return GlobalVars.Instance; } }
