@@ -18,12 +18,12 @@ public class VerifWords {
 		int inc = 0;
 		for(int i=0;i<files.Length;i++) {
 			if (files[i] != null) {
-				// Splits on backslash, so arrTmp[1] is the file name only when GetFiles returns
-				// backslash-separated paths.
-				string[] arrTmp = files[i].Split("\\".ToCharArray ());
+				// Splits on either separator, so the last part is the file name on every system.
+				string[] arrTmp = files[i].Split("\\/".ToCharArray ());
+				string name = arrTmp[arrTmp.Length-1];
 				// Names ending in 'a' are skipped; inc shifts later names down so no gap is left.
-				if (arrTmp[1][arrTmp[1].Length-1] != 'a') {
-					nameFile[i-inc] = arrTmp[1].Split(".".ToCharArray())[0].ToString();
+				if (name[name.Length-1] != 'a') {
+					nameFile[i-inc] = name.Split(".".ToCharArray())[0].ToString();
 				} else {
 					inc++;
 				}

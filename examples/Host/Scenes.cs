@@ -260,6 +260,8 @@ namespace Host
 				a.observersArray2DInt = new List<AchievmentPlayerPref.C>();
 				a.observersBool = new List<AchievmentPlayerPref.D> { new AchievmentPlayerPref.D { achievment = "ach_shared", preference = new ScriptFieldPlayerPreferenceBool("shared") } };
 			});
+			// The game services' console defines the incremental one.
+			PluginScript.Instance.setAchievementMaximum("ach_levels", 10);
 
 			GameObject root = Obj("UI", null);
 			Add<UIRoot>(root);
@@ -307,7 +309,7 @@ namespace Host
 			Add<TextResize>(Label("Label", play, "res_play", 0, 0, true).gameObject, t =>
 			{
 				t.resizeMe = true;
-				t.targetSize = 8;
+				t.targetSize = 3;
 			});
 			GameObject shopBtn = HomeButton("Shop", main, B.Shop, "res_shop", 0, -70);
 			Add<shopButton>(shopBtn, s =>

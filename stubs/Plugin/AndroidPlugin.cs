@@ -14,10 +14,10 @@ namespace AndroidPlugin
 
 		public static class Achievements
 		{
-			/// <summary>Puts the recorded steps of every recorded id in achievments_step, then says the sync is done.</summary>
+			/// <summary>Puts the steps of every defined or recorded id in achievments_step, then says the sync is done.</summary>
 			public static void load()
 			{
-				foreach (KeyValuePair<string, int> kvp in PluginScript.loadAchievementSteps())
+				foreach (KeyValuePair<string, int> kvp in PluginScript.Instance.achievementsForLoad())
 				{
 					Metrics.CollectionEventManager.achievments_step[kvp.Key] = kvp.Value;
 				}

@@ -148,10 +148,24 @@ public class PluginScript : MonoBehaviour
 		return new Achievement { id = id, maximum = maximums.ContainsKey(id) ? maximums[id] : DefaultMaximum };
 	}
 
-	/// <summary>For tests: the maximum GetAchievment gives for id (10 otherwise).</summary>
+	/// <summary>Defines an achievement as the service's console does: its maximum (10 otherwise); a load reports it.</summary>
 	public void setAchievementMaximum(string id, int maximum)
 	{
 		maximums[id] = maximum;
+	}
+
+	/// <summary>Every achievement defined or recorded, with its recorded steps (0 when none).</summary>
+	internal Dictionary<string, int> achievementsForLoad()
+	{
+		Dictionary<string, int> steps = loadAchievementSteps();
+		foreach (string id in maximums.Keys)
+		{
+			if (!steps.ContainsKey(id))
+			{
+				steps[id] = 0;
+			}
+		}
+		return steps;
 	}
 
 	/// <summary>For tests: the steps recorded for id, 0 when none.</summary>

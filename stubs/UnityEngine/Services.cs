@@ -28,23 +28,17 @@ namespace UnityEngine
 			set { dataPath = value; }
 		}
 
-		static SystemLanguage? language;
 		/// <summary>From LANG, e.g. fr_CA.UTF-8; English when unset or unknown.</summary>
 		public static SystemLanguage systemLanguage
 		{
 			get
 			{
-				if (language == null)
-				{
-					string code = (Environment.GetEnvironmentVariable("LANG") ?? "en").Split('_', '.', '-')[0].ToLowerInvariant();
-					string[] codes = { "da", "de", "el", "en", "es", "fi", "fr", "it", "nl", "pt", "ru", "cs", "hu", "id", "ja", "ko", "lt", "pl", "ro", "sv", "tr", "zh", "sk", "sl", "he", "nb", "no", "th" };
-					SystemLanguage[] langs = { SystemLanguage.Danish, SystemLanguage.German, SystemLanguage.Greek, SystemLanguage.English, SystemLanguage.Spanish, SystemLanguage.Finnish, SystemLanguage.French, SystemLanguage.Italian, SystemLanguage.Dutch, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Czech, SystemLanguage.Hungarian, SystemLanguage.Indonesian, SystemLanguage.Japanese, SystemLanguage.Korean, SystemLanguage.Lithuanian, SystemLanguage.Polish, SystemLanguage.Romanian, SystemLanguage.Swedish, SystemLanguage.Turkish, SystemLanguage.Chinese, SystemLanguage.Slovak, SystemLanguage.Slovenian, SystemLanguage.Hebrew, SystemLanguage.Norwegian, SystemLanguage.Norwegian, SystemLanguage.Thai };
-					int i = Array.IndexOf(codes, code);
-					language = i < 0 ? SystemLanguage.English : langs[i];
-				}
-				return language.Value;
+				string code = (Environment.GetEnvironmentVariable("LANG") ?? "en").Split('_', '.', '-')[0].ToLowerInvariant();
+				string[] codes = { "da", "de", "el", "en", "es", "fi", "fr", "it", "nl", "pt", "ru", "cs", "hu", "id", "ja", "ko", "lt", "pl", "ro", "sv", "tr", "zh", "sk", "sl", "he", "nb", "no", "th" };
+				SystemLanguage[] langs = { SystemLanguage.Danish, SystemLanguage.German, SystemLanguage.Greek, SystemLanguage.English, SystemLanguage.Spanish, SystemLanguage.Finnish, SystemLanguage.French, SystemLanguage.Italian, SystemLanguage.Dutch, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Czech, SystemLanguage.Hungarian, SystemLanguage.Indonesian, SystemLanguage.Japanese, SystemLanguage.Korean, SystemLanguage.Lithuanian, SystemLanguage.Polish, SystemLanguage.Romanian, SystemLanguage.Swedish, SystemLanguage.Turkish, SystemLanguage.Chinese, SystemLanguage.Slovak, SystemLanguage.Slovenian, SystemLanguage.Hebrew, SystemLanguage.Norwegian, SystemLanguage.Norwegian, SystemLanguage.Thai };
+				int i = Array.IndexOf(codes, code);
+				return i < 0 ? SystemLanguage.English : langs[i];
 			}
-			set { language = value; }
 		}
 
 		public static RuntimePlatform platform = RuntimePlatform.Android;

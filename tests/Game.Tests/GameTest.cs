@@ -24,7 +24,7 @@ namespace Game.Tests
 			Directory.SetCurrentDirectory(Root);
 			Engine.RootDir = Root;
 			Application.persistentDataPath = data;
-			Application.systemLanguage = SystemLanguage.English;
+			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 			Environment.SetEnvironmentVariable("WWW_BASE", null);
 			Engine.Reset();
 			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

@@ -1,0 +1,127 @@
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ServiceTests : GameTest
+	{
+		void OpenBuyCoins()
+		{
+			driver.Click("UI/PanelMain/Shop");
+			driver.Click("UI/PanelShop/BuyCoins");
+		}
+
+		[Fact]
+		public void ACoinPackIsPaidOnlyWhenTheStoreSaysSo()
+		{
+			Returning();
+			User(30);
+			Start("Home");
+			OpenBuyCoins();
+			string printed = Printed(() => driver.Click("UI/PanelBuyCoins/Pack1"));
+			Assert.Contains("[Plugin] buyInApp com.renrivan.game.ios.Shuffle.InApp1", printed);
+			Assert.Equal(30, Vars.coins);
+			Assert.False(Get<dialScript>("UI/PanelDial").isShow);
+
+			PluginScript.Instance.answerPaidForTests(true);
+			driver.Click("UI/PanelBuyCoins/Pack2");
+			Assert.Equal(3030, Vars.coins);
+			Assert.StartsWith("3030,", PlayerPrefs.GetString("user"));
+			Assert.Equal("3,030", Text("UI/PanelBuyCoins/Coins"));
+			Assert.Equal("+ 3000", Text("UI/PanelDial/LabelNextSprite"));
+			Assert.Contains("3000", Text("UI/PanelDial/Label2"));
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void ANewDeviceGetsBackWhatTheCloudKept()
+		{
+			Returning();
+			User(1000, 1);
+			Progress("Easy", 2, 3);
+			PlayerPrefs.SetInt("TimeAttack|en|Medium", 7);
+			PlayerPrefs.Save();
+			Start("Home");
+			driver.Click("UI/PanelMain/Shop");
+			driver.Click("UI/PanelShop/BuyAll");
+			Assert.Equal(880, Vars.coins);
+
+			// The same player on a new device: no PlayerPrefs, the same cloud.
+			Engine.Reset();
+			File.Delete(Path.Combine(data, "playerprefs.json"));
+			PlayerPrefs.Reload();
+			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Start("Home");
+			Assert.Equal(880, Vars.coins);
+			Assert.Equal(2, Vars.hint_all);
+			Assert.Equal(2, ManagerPref.Instance.load_max_pack(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Easy));
+			Assert.Equal(3, ManagerPref.Instance.load_max_level(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Easy));
+			Assert.Equal(7, ManagerPref.Instance.loadScoreTimeAttack(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Medium));
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void ThePlayGamesDialogSignsInAndOut()
+		{
+			Returning();
+			Start("Home");
+			driver.Click("UI/PanelMain/PlayGames");
+			Assert.Equal("Sign in", Text("UI/PanelDial/GSConnect/Label"));
+			Assert.False(Get<BoxCollider>("UI/PanelDial/GSAchievements").enabled);
+			driver.Click("UI/PanelDial/GSConnect");
+			Assert.True(AndroidPlugin.GameServices.isSignedIn());
+			Assert.Equal("Sign out", Text("UI/PanelDial/GSConnect/Label"));
+			Assert.Equal("playgamesOn", Get<UISprite>("UI/PanelMain/PlayGames").spriteName);
+			Assert.Contains("[Plugin] showLeaderboards", Printed(() => driver.Click("UI/PanelDial/GSLeaderboard")));
+			driver.Click("UI/PanelDial/GSConnect");
+			Assert.False(AndroidPlugin.GameServices.isSignedIn());
+			Assert.False(Get<BoxCollider>("UI/PanelDial/GSLeaderboard").enabled);
+			Assert.Equal("playgames", Get<UISprite>("UI/PanelMain/PlayGames").spriteName);
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void AchievementsAreSubmittedOnceTheirValuesReachTheMaximumAfterTheFirstSync()
+		{
+			Start("Home");
+			AchievmentPlayerPref achievements = Get<AchievmentPlayerPref>("Achievements");
+			achievements.observers[0].preference.f.Set(1000);
+			achievements.observersArrayInt[0].preference.f[0] = 3;
+			Assert.Equal(0, PluginScript.Instance.achievementSteps("ach_levels"));
+			driver.Wait(10f);
+			Assert.Equal(10, PluginScript.Instance.achievementSteps("ach_coins_1000"));
+			Assert.Equal(3, PluginScript.Instance.achievementSteps("ach_levels"));
+			achievements.observersArrayInt[0].preference.f[0] = 5;
+			driver.Wait(5f);
+			Assert.Equal(5, PluginScript.Instance.achievementSteps("ach_levels"));
+			Assert.Equal(0, PluginScript.Instance.achievementSteps("ach_shared"));
+		}
+
+		[Fact]
+		public void SevenRemindersAreScheduledWithTheTranslatedTexts()
+		{
+			Start("Home");
+			Assert.Equal(7, AndroidPlugin.Alerts.scheduled.Count);
+			AndroidPlugin.Alerts.Alert fifth = AndroidPlugin.Alerts.scheduled[4];
+			Assert.Equal("Notif/21j", fifth.tag);
+			Assert.Equal("Shuffle Words", fifth.title);
+			Assert.Equal(BaseTextManager.GetText("res_notif_1").Replace("%1s", "Shuffle Words"), fifth.message);
+			Assert.DoesNotContain("%1s", fifth.message);
+			long inMillis = fifth.timeMillis - AndroidPlugin.Alerts.currentTimeMillis();
+			Assert.InRange(inMillis, 21L * 82800000 - 60000, 21L * 82800000);
+		}
+
+		[Fact]
+		public void TheABTestingGroupIsDrawnOnceKeptAndTracked()
+		{
+			string printed = Printed(() => Start("Home"));
+			int group = PlayerPrefs.GetInt("abtesting_group");
+			Assert.Contains("[Plugin] track ABTesting/group" + group + "/version1", printed);
+			Engine.Reset();
+			PlayerPrefs.SetInt("abtesting_group", 1);
+			Assert.Contains("[Plugin] track ABTesting/group1/version1", Printed(() => Start("Home")));
+		}
+	}
+}
