@@ -128,6 +128,14 @@ namespace Host
 			return Math.Abs(p.x) <= 500 && Math.Abs(p.y) <= 320;
 		}
 
+		/// <summary>A colour other than white, as " #RRGGBB" (with the alpha when not opaque).</summary>
+		static string Tint(Color c)
+		{
+			Color32 c32 = c;
+			if (c32.r == 255 && c32.g == 255 && c32.b == 255 && c32.a == 255) return string.Empty;
+			return " #" + c32.r.ToString("X2") + c32.g.ToString("X2") + c32.b.ToString("X2") + (c32.a == 255 ? "" : c32.a.ToString("X2"));
+		}
+
 		static void Print(GameObject go, string path, StringBuilder sb)
 		{
 			if (!go.activeInHierarchy) return;
@@ -151,7 +159,7 @@ namespace Host
 				UILabel label = go.GetComponent<UILabel>();
 				if (label != null && label.enabled && !string.IsNullOrEmpty(label.text)) sb.Append("  ").Append(path).Append(": \"").Append(label.text.Replace("\n", "\\n")).Append("\"\n");
 				UISprite sprite = go.GetComponent<UISprite>();
-				if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  ").Append(path).Append(": [").Append(sprite.spriteName).Append("]\n");
+				if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append("  ").Append(path).Append(": [").Append(sprite.spriteName).Append(Tint(sprite.color)).Append("]\n");
 				UITexture texture = go.GetComponent<UITexture>();
 				if (texture != null && texture.enabled && texture.mainTexture != null) sb.Append("  ").Append(path).Append(": <").Append(texture.mainTexture.name == "" ? "" : texture.mainTexture.name + " ").Append(texture.mainTexture.width).Append('x').Append(texture.mainTexture.height).Append(">\n");
 				UICheckbox check = go.GetComponent<UICheckbox>();
