@@ -112,11 +112,7 @@ namespace Metrics
 	{
 		public PlayerPreferenceArrayInt f;
 
-		public ScriptFieldPlayerPreferenceArrayInt() : this("")
-		{
-		}
-
-		public ScriptFieldPlayerPreferenceArrayInt(string key)
+		public ScriptFieldPlayerPreferenceArrayInt(string key = "")
 		{
 			f = new PlayerPreferenceArrayInt { key = key };
 		}
@@ -127,11 +123,7 @@ namespace Metrics
 	{
 		public PlayerPreferenceArray2DInt f;
 
-		public ScriptFieldPlayerPreferenceArray2DInt() : this("")
-		{
-		}
-
-		public ScriptFieldPlayerPreferenceArray2DInt(string key)
+		public ScriptFieldPlayerPreferenceArray2DInt(string key = "")
 		{
 			f = new PlayerPreferenceArray2DInt { key = key };
 		}
@@ -142,11 +134,7 @@ namespace Metrics
 	{
 		public PlayerPreferenceBool f;
 
-		public ScriptFieldPlayerPreferenceBool() : this("")
-		{
-		}
-
-		public ScriptFieldPlayerPreferenceBool(string key)
+		public ScriptFieldPlayerPreferenceBool(string key = "")
 		{
 			f = new PlayerPreferenceBool { key = key };
 		}

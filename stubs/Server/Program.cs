@@ -1,3 +1,4 @@
+// The stand-in server's program: serves on 127.0.0.1 at the port given (argument, STANDIN_PORT, else 8642) until stopped.
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;

@@ -119,6 +119,13 @@ namespace Game.Tests
 			string printed = Printed(() => driver.Click("UI/PanelMain/AppOfDay_Texture"));
 			Assert.Contains("logAppOfDayClick 42", printed);
 			Assert.Contains("[Application] OpenURL https://store.example/app/com.example.puzzle.one", printed);
+
+			// Next time the icon comes from the disk, with no server.
+			Environment.SetEnvironmentVariable("WWW_BASE", "http://127.0.0.1:1");
+			Engine.Reset();
+			Start("Home");
+			driver.Wait(1f);
+			Assert.Equal(64, Get<UITexture>("UI/PanelMain/AppOfDay_Texture").mainTexture.width);
 		}
 	}
 
