@@ -9,7 +9,6 @@ public class IntroScreenButton : MonoBehaviour
 	public UILabel label;
 
 	public string pname;
-	public string marketUrl;
 	public MagmaIntroScreen.preHome.preHomeItem itemFromApi;
 
 	public void cleanImageAndLabelInList ()
@@ -18,16 +17,15 @@ public class IntroScreenButton : MonoBehaviour
 		label.text = string.Empty;
 	}
 
-	public void setImageAndLabel (Texture texture, string appName, string urlMarket)
+	public void setImageAndLabel (Texture texture, string appName)
 	{
 		icon.mainTexture = texture;
 		label.text = appName;
-		marketUrl = urlMarket;
 	}
 
 	void OnClick ()
 	{
 		MagmaIntroScreen.Instance.preHomeClick (itemFromApi);
-		Application.OpenURL (string.IsNullOrEmpty (marketUrl) ? itemFromApi.url : marketUrl);
+		Application.OpenURL (itemFromApi.url);
 	}
 }

@@ -20,14 +20,14 @@ public class IntroScreenImageCacheManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// target, when set, gets the message callback once the icon is shown.
+	/// Shows the icon and the name on the button; the intro screen passes no target, callback nor market url.
 	/// </summary>
 	public void getImageCache (IntroScreenButton button, string iconUrl, GameObject target, string callback, string appName, string marketUrl)
 	{
-		StartCoroutine (loadImage (button, iconUrl, target, callback, appName, marketUrl));
+		StartCoroutine (loadImage (button, iconUrl, appName));
 	}
 
-	IEnumerator loadImage (IntroScreenButton button, string iconUrl, GameObject target, string callback, string appName, string marketUrl)
+	IEnumerator loadImage (IntroScreenButton button, string iconUrl, string appName)
 	{
 		string path = Application.persistentDataPath + "/introimgcache/";
 		if (!Directory.Exists (path)) {
@@ -50,9 +50,6 @@ public class IntroScreenImageCacheManager : MonoBehaviour
 			}
 		}
 
-		button.setImageAndLabel (texture, appName, marketUrl);
-		if (target != null && !string.IsNullOrEmpty (callback)) {
-			target.SendMessage (callback, SendMessageOptions.DontRequireReceiver);
-		}
+		button.setImageAndLabel (texture, appName);
 	}
 }

@@ -272,7 +272,7 @@ namespace Host
 			mh.PanelDial = dial.GetComponent<UIPanel>();
 			GameObject background = Panel("PanelBackground", root, true);
 			UITexture backgroundTexture = Add<UITexture>(Obj("Background", background), t => t.mainTexture = Art("background", 800, 480));
-			Add<CameraRatio>(GameObject.Find("Camera") ?? Obj("Camera", null), c => c.backgroundTexture = backgroundTexture);
+			Add<CameraRatio>(GameObject.Find("Camera"), c => c.backgroundTexture = backgroundTexture);
 			mh.PanelBackground = background.GetComponent<UIPanel>();
 
 			// ---------- main ----------
