@@ -12,26 +12,42 @@ namespace Game.Tests
 		[Fact]
 		public void EveryLanguageAndDifficultyOpensItsPacksAndLevels()
 		{
-			Start("Home");
-			ManagerPref pref = ManagerPref.Instance;
+			Returning();
 			foreach (GlobalEnums.enumLanguage lng in Enum.GetValues(typeof(GlobalEnums.enumLanguage)))
+				foreach (string difficulty in new[] { "Easy", "Medium", "Hard" })
+					PlayerPrefs.SetInt("max_pack|" + lng + "|" + difficulty, 3);
+			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelMenu/Challenge");
+			for (int l = 0; l < (int)GlobalEnums.enumLanguage.None; l++)
 			{
-				if (lng == GlobalEnums.enumLanguage.None) continue;
-				foreach (GlobalEnums.enumDifficulty difficulty in Enum.GetValues(typeof(GlobalEnums.enumDifficulty)))
+				driver.Click("UI/PanelBackground/Language");
+				driver.Click("UI/PanelLangue/" + (GlobalEnums.enumLanguage)l);
+				foreach (string difficulty in new[] { "Easy", "Medium", "Hard" })
 				{
-					pref.loadAllPack(lng, difficulty);
-					Assert.Equal(3 * Host.Scenes.LevelsByPack, pref.currentPack.levels.Count);
+					driver.Click("UI/PanelChallenge/" + difficulty);
 					for (int pack = 1; pack <= 3; pack++)
 					{
-						Pack p = pref.LoadPack(lng, difficulty, pack);
+						driver.Click("UI/PanelChallenge" + difficulty + "/Pack" + pack);
+						Assert.Equal(BaseTextManager.GetText("res_" + difficulty.ToLower()) + " " + pack, Text("UI/PanelLevel/Pack"));
+						Pack p = ManagerPref.Instance.currentPack;
+						Assert.Equal((GlobalEnums.enumLanguage)l, p.language);
+						Assert.Equal(Host.Scenes.LevelsByPack, p.levels.Count);
 						for (int i = 0; i < p.levels.Count; i++)
 						{
 							Assert.Equal(i, p.levels[i].levelNum);
 							Assert.All(p.levels[i].words, w => Assert.InRange(w.Length, 2, 10));
 						}
+						driver.Click("UI/PanelLevel/Back");
 					}
+					driver.Click("UI/PanelChallenge" + difficulty + "/Back");
 				}
 			}
+			driver.Click("UI/PanelChallenge/Hard");
+			driver.Click("UI/PanelChallengeHard/Pack3");
+			driver.Click("UI/PanelLevel/Grid/0");
+			Assert.Equal(string.Concat(ManagerPref.Instance.currentPack.levels[0].words[2]), string.Concat(Row(2).listLetters));
+			Assert.Empty(errors);
 		}
 
 		[Fact]
