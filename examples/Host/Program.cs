@@ -27,6 +27,8 @@ namespace Host
 				}
 				Console.WriteLine(driver.Screen());
 			}
+			// The player leaves the game: it goes to the background.
+			Engine.Pause(true);
 			return 0;
 		}
 	}

@@ -269,6 +269,12 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>The application goes to the background (true) or comes back (false): OnApplicationPause to every script.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "OnApplicationPause", paused);
+		}
+
 		static List<MonoBehaviour> Behaviours()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();

@@ -111,6 +111,9 @@ namespace Game.Tests
 			Assert.DoesNotContain("%1s", fifth.message);
 			long inMillis = fifth.timeMillis - AndroidPlugin.Alerts.currentTimeMillis();
 			Assert.InRange(inMillis, 21L * 82800000 - 60000, 21L * 82800000);
+			AndroidPlugin.Alerts.clear();
+			Engine.Pause(true);
+			Assert.Equal(7, AndroidPlugin.Alerts.scheduled.Count);
 		}
 
 		[Fact]
