@@ -150,6 +150,7 @@ namespace Host
 					sb.Append(tile.label.text).Append('(').Append(i).Append(tile.background.spriteName == "ELM_Case_OFF" ? "" : tile.background.spriteName == "ELM_Case_ON" ? ",on" : ",good").Append(") ");
 				}
 				if (row.wordFound) sb.Append("found ");
+				if (row.livre != null && row.livre.transform.parent == go.transform) sb.Append("[book: ").Append(row.livre.name).Append("] ");
 				if (row.hintButton != null && row.hintButton.activeInHierarchy) sb.Append("[hint] ");
 				sb.Append('\n');
 				return;
