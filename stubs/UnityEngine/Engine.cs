@@ -101,23 +101,24 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				if (c.destroyed || go.destroyed || !go.activeInHierarchy) return;
-				if (c is MonoBehaviour mb && !mb.awoken)
-				{
-					mb.awoken = true;
-					Invoke(mb, "Awake", null);
-					if (mb.enabled && !mb.destroyed) Invoke(mb, "OnEnable", null);
-				}
+				if (c is MonoBehaviour mb && !mb.awoken) TurnOn(mb);
 			}
+		}
+
+		/// <summary>A script coming on: Awake the first time, then OnEnable when it is enabled.</summary>
+		static void TurnOn(MonoBehaviour mb)
+		{
+			if (!mb.awoken)
+			{
+				mb.awoken = true;
+				Invoke(mb, "Awake", null);
+			}
+			if (mb.enabled && !mb.destroyed) Invoke(mb, "OnEnable", null);
 		}
 
 		internal static void Added(Component c)
 		{
-			if (loading == 0 && c.gameObject.activeInHierarchy && c is MonoBehaviour mb)
-			{
-				mb.awoken = true;
-				Invoke(mb, "Awake", null);
-				if (mb.enabled && !mb.destroyed) Invoke(mb, "OnEnable", null);
-			}
+			if (loading == 0 && c.gameObject.activeInHierarchy && c is MonoBehaviour mb) TurnOn(mb);
 		}
 
 		/// <summary>Runs a change to the hierarchy or active flags and sends OnEnable/OnDisable (and a first Awake) to what it turned on or off.</summary>
@@ -135,15 +136,7 @@ namespace UnityEngine
 				if (now)
 				{
 					foreach (Component c in tree[i].components.ToArray())
-						if (c is MonoBehaviour mb && !mb.destroyed)
-						{
-							if (!mb.awoken)
-							{
-								mb.awoken = true;
-								Invoke(mb, "Awake", null);
-							}
-							if (mb.enabled) Invoke(mb, "OnEnable", null);
-						}
+						if (c is MonoBehaviour mb && !mb.destroyed) TurnOn(mb);
 				}
 				else
 				{
