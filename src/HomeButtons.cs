@@ -180,6 +180,7 @@ public class HomeButtons : MonoBehaviour {
 		case GlobalEnums.enumGameButtonType.QuitNo:
 			ManagerHome.Instance.animationPanel(ManagerHome.Instance.PanelMain, ManagerHome.Instance.PanelQuit, 1000, -1000);
 			ManagerHome.Instance.currentPanel = GlobalEnums.enumGameUIRoot.Main;
+			ManagerHome.Instance.PanelMain.GetComponent<mainScript>().lettresPlacee();
 			ManagerPref.HidePub();
 			break;
 		}

@@ -391,6 +391,7 @@ public class ManagerHome : MonoBehaviour {
 					// even though this is a back step.
 					animationPanel(PanelMain, PanelQuit, 1000, -1000);
 					currentPanel = GlobalEnums.enumGameUIRoot.Main;
+					PanelMain.GetComponent<mainScript>().lettresPlacee();
 					break;
 			case GlobalEnums.enumGameUIRoot.Language:
 				PanelLanguage.GetComponent<LanguageScript>().show(false);

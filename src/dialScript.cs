@@ -60,11 +60,19 @@ public class dialScript : MonoBehaviour {
 		Refresh_GameServices ();	
 	}
 
+	void OnDestroy () {
+		MyEventHandler.eventGameServices_onSignInCanceled -= Refresh_GameServices;
+		MyEventHandler.eventGameServices_onSignInFailed -= Refresh_GameServices;
+		MyEventHandler.eventGameServices_onSignInSucceeded -= Refresh_GameServices;
+	}
+
 	// Update is called once per frame
 	void Update () {
 	}
 
 	void init(){
+		// A new message stops the timer of the one before it.
+		StopCoroutine("autoHidden");
 		label1.gameObject.SetActiveRecursively (false);
 		label2.gameObject.SetActiveRecursively (false);
 		labelNextSprite.gameObject.SetActiveRecursively (false);
@@ -111,7 +119,7 @@ public class dialScript : MonoBehaviour {
 		labelNextSprite.color = Color.blue;
 		spriteLeft.spriteName = "ELM_Tune_GoodJob";
 		// Hides by itself after three seconds; tuto() starts no timer and needs a button press.
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 	public void packLock(int numPack){
 		init ();
@@ -129,7 +137,7 @@ public class dialScript : MonoBehaviour {
 		spriteLeft.GetComponent<UIButton> ().enabled = true;
 		spriteRight.GetComponent<UIButton> ().enabled = true;
 		
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 	public void levelLock(int numLevel){
 		init ();
@@ -143,7 +151,7 @@ public class dialScript : MonoBehaviour {
 		spriteLeft.GetComponent<UIButton> ().enabled = true;
 		spriteRight.GetComponent<UIButton> ().enabled = true;
 		
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 	public void notEnoughCoins(){
 		init ();
@@ -156,7 +164,7 @@ public class dialScript : MonoBehaviour {
 		// Moved lower than the lock icon so the icon does not cover label2.
 		spriteLeft.transform.localPosition = new Vector3 (0f,-60f,spriteLeft.transform.localPosition.z);
 
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 	/// <summary>
 	/// res is a text key, not shown text. The two sprites become yes and no for using a hint.
@@ -198,7 +206,7 @@ public class dialScript : MonoBehaviour {
 		labelNextSprite.text = "+ " + coins;
 		labelNextSprite.color = Color.blue;
 		spriteLeft.spriteName = "ELM_Tune_GoodJob";
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 
 	/// <summary>
@@ -213,7 +221,7 @@ public class dialScript : MonoBehaviour {
 		labelNextSprite.text = "+ " + coins;
 		labelNextSprite.color = Color.blue;
 		spriteLeft.spriteName = "ELM_Tune_GoodJob";
-		StartCoroutine (autoHidden ());
+		StartCoroutine ("autoHidden");
 	}
 
 	/// <summary>
@@ -289,8 +297,7 @@ public class dialScript : MonoBehaviour {
 			tp.enabled = true;
 			isShow = false;
 			button.gameObject.SetActiveRecursively(false);
-			// The string form stops only coroutines started by name; autoHidden is started from an
-			// IEnumerator, so its timer is not stopped by this.
+			// The string form stops only coroutines started by name, as autoHidden is.
 			StopCoroutine("autoHidden");
 			// The last panel is restored only on the Game scene, and only once, because it is then
 			// cleared to None.
@@ -305,7 +312,8 @@ public class dialScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs show(false) after three seconds, even if the panel was already closed by hand.
+	/// Runs show(false) after three seconds, unless the panel was closed by hand or another message
+	/// came first.
 	/// </summary>
 	IEnumerator autoHidden(){
 		yield return new WaitForSeconds(3.0f);

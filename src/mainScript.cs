@@ -225,7 +225,7 @@ public class mainScript : MonoBehaviour {
 
 	void beginFirstAnime(){
 
-		StartCoroutine(waitBeforeFirstAnime ());		
+		StartCoroutine("waitBeforeFirstAnime");		
 	}
 
 	IEnumerator waitBeforeFirstAnime(){
@@ -239,7 +239,7 @@ public class mainScript : MonoBehaviour {
 	}
 
 	void beginSecondAnime(){
-		StartCoroutine(waitBeforeSecondAnime ());	
+		StartCoroutine("waitBeforeSecondAnime");	
 	}
 	
 	IEnumerator waitBeforeSecondAnime(){
@@ -255,8 +255,7 @@ public class mainScript : MonoBehaviour {
 	/// </summary>
 	public void lettresPlacee(){		
 
-		// Stopping by name affects only coroutines started by name, and these were started from an
-		// IEnumerator.
+		// Stopping by name affects only coroutines started by name, so both waits are started by name.
 		StopCoroutine ("waitBeforeFirstAnime");
 		StopCoroutine ("waitBeforeSecondAnime");
 

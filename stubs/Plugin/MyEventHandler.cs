@@ -9,32 +9,11 @@ public static class MyEventHandler
 
 	public static void raiseSignInCanceled()
 	{
-		raise(eventGameServices_onSignInCanceled);
-	}
-
-	public static void raiseSignInFailed()
-	{
-		raise(eventGameServices_onSignInFailed);
+		eventGameServices_onSignInCanceled?.Invoke();
 	}
 
 	public static void raiseSignInSucceeded()
 	{
-		raise(eventGameServices_onSignInSucceeded);
-	}
-
-	// Listeners of a scene that was unloaded are skipped, as the engine drops destroyed objects' handlers.
-	static void raise(Action e)
-	{
-		if (e == null)
-		{
-			return;
-		}
-		foreach (Action a in e.GetInvocationList())
-		{
-			if (!(a.Target is UnityEngine.Object o) || o)
-			{
-				a();
-			}
-		}
+		eventGameServices_onSignInSucceeded?.Invoke();
 	}
 }

@@ -34,11 +34,8 @@ namespace UnityEngine
 		/// <summary>Drops every object, coroutine and scene: a fresh engine, for tests.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-			}
+			foreach (GameObject go in Live())
+				if (go.transform.parent == null) DestroyObject(go);
 			objects.Clear();
 			coroutines.Clear();
 			scenesByName.Clear();
@@ -165,6 +162,8 @@ namespace UnityEngine
 					if (g.activeInHierarchy)
 						foreach (Component c in g.components.ToArray())
 							if (c is MonoBehaviour mb && mb.awoken && mb.enabled) Invoke(mb, "OnDisable", null);
+					foreach (Component c in g.components.ToArray())
+						if (c is MonoBehaviour mb && mb.awoken) Invoke(mb, "OnDestroy", null);
 					foreach (Component c in g.components) c.destroyed = true;
 					g.destroyed = true;
 					coroutines.RemoveAll(r => r.owner.gameObject == g);
@@ -180,6 +179,7 @@ namespace UnityEngine
 					return;
 				}
 				if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null);
+				if (c is MonoBehaviour destroyedScript && destroyedScript.awoken) Invoke(destroyedScript, "OnDestroy", null);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				coroutines.RemoveAll(r => r.owner == c);
@@ -237,10 +237,10 @@ namespace UnityEngine
 					mb.started = true;
 					Invoke(mb, "Start", null);
 				}
-			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "FixedUpdate", null);
+			Tick("FixedUpdate");
 			RunCoroutines();
-			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "Update", null);
-			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "LateUpdate", null);
+			Tick("Update");
+			Tick("LateUpdate");
 			keysDown.Clear();
 			foreach (AsyncOperation op in asyncLoads.ToArray())
 			{
@@ -266,6 +266,13 @@ namespace UnityEngine
 		public static void Pause(bool paused)
 		{
 			foreach (MonoBehaviour mb in Behaviours()) Invoke(mb, "OnApplicationPause", paused);
+		}
+
+		/// <summary>A frame message to every script on, skipping one that an earlier script of the frame switched off.</summary>
+		static void Tick(string message)
+		{
+			foreach (MonoBehaviour mb in Behaviours())
+				if (mb.enabled && mb.gameObject.activeInHierarchy && !mb.destroyed) Invoke(mb, message, null);
 		}
 
 		static List<MonoBehaviour> Behaviours()

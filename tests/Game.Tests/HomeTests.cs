@@ -41,6 +41,33 @@ namespace Game.Tests
 			Assert.Equal(new float[] { -320, -210, -105, 0, 100, 210, 320 }, xs);
 		}
 
+		[Theory]
+		[InlineData("click UI/PanelMain/Play", "key Escape", 0.4f)]
+		[InlineData("click UI/PanelMain/Play", "key Escape", 0.5f)]
+		[InlineData("key Escape", "click UI/PanelQuit/QuitNo", 1.5f)]
+		[InlineData("key Escape", "key Escape", 1.5f)]
+		public void TheTitleEndsInPlaceWhenItsAnimationIsSkippedEarly(string away, string back, float settle)
+		{
+			Returning();
+			Start("Home").settle = settle;
+			driver.Run(away);
+			driver.Run(back);
+			driver.Wait(5f);
+			float[] xs = Array.ConvertAll(Get<mainScript>("UI/PanelMain").letters, l => l.transform.localPosition.x);
+			Assert.Equal(new float[] { -320, -210, -105, 0, 100, 210, 320 }, xs);
+		}
+
+		[Fact]
+		public void ANewMessageStopsTheTimerOfTheOneBefore()
+		{
+			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString());
+			Start("Home");
+			driver.Click("UI/PanelMain/PlayGames");
+			driver.Wait(3f);
+			Assert.True(Get<dialScript>("UI/PanelDial").isShow);
+			Assert.Equal("Sign in", Text("UI/PanelDial/GSConnect/Label"));
+		}
+
 		[Fact]
 		public void AReturningPlayerGetsCoinsForTheTimeAway()
 		{

@@ -63,22 +63,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ThePlayGamesDialogSignsInAndOut()
+		public void ThePlayGamesDialogSignsOutAndInAfterAGame()
 		{
-			Returning();
 			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelGame/Pause");
+			driver.Click("UI/PanelPause/Home");
 			driver.Click("UI/PanelMain/PlayGames");
-			Assert.Equal("Sign in", Text("UI/PanelDial/GSConnect/Label"));
-			Assert.False(Get<BoxCollider>("UI/PanelDial/GSAchievements").enabled);
-			driver.Click("UI/PanelDial/GSConnect");
-			Assert.True(AndroidPlugin.GameServices.isSignedIn());
 			Assert.Equal("Sign out", Text("UI/PanelDial/GSConnect/Label"));
-			Assert.Equal("playgamesOn", Get<UISprite>("UI/PanelMain/PlayGames").spriteName);
-			Assert.Contains("[Plugin] showLeaderboards", Printed(() => driver.Click("UI/PanelDial/GSLeaderboard")));
 			driver.Click("UI/PanelDial/GSConnect");
 			Assert.False(AndroidPlugin.GameServices.isSignedIn());
+			Assert.Equal("Sign in", Text("UI/PanelDial/GSConnect/Label"));
 			Assert.False(Get<BoxCollider>("UI/PanelDial/GSLeaderboard").enabled);
 			Assert.Equal("playgames", Get<UISprite>("UI/PanelMain/PlayGames").spriteName);
+			driver.Click("UI/PanelDial/GSConnect");
+			Assert.True(AndroidPlugin.GameServices.isSignedIn());
+			Assert.Equal("playgamesOn", Get<UISprite>("UI/PanelMain/PlayGames").spriteName);
+			Assert.Contains("[Plugin] showLeaderboards", Printed(() => driver.Click("UI/PanelDial/GSLeaderboard")));
 			Assert.Empty(errors);
 		}
 
