@@ -22,10 +22,6 @@ public class ButtonBack : MonoBehaviour
         if (parent.name == "PanelLangue")
         {
             this.parent.GetComponent<LanguageScript>().show(false);
-
-            //on remet l’ancien panel
-            //pour ne pas refaire toutes les conditions possibles
-            ManagerHome.Instance.currentPanel = ManagerHome.Instance.PanelShop.GetComponent<shopScript>().lastPanel;
         }
         else if (parent.name == "PanelDial")
         {

@@ -120,8 +120,6 @@ public class HomeButtons : MonoBehaviour {
 			break;
 		case GlobalEnums.enumGameButtonType.Language:
 			ManagerHome.Instance.showPanelLanguage();
-			ManagerHome.Instance.PanelShop.GetComponent<shopScript>().lastPanel = ManagerHome.Instance.currentPanel;
-			ManagerHome.Instance.currentPanel = GlobalEnums.enumGameUIRoot.Language;
 			break;
 		case GlobalEnums.enumGameButtonType.Facebook:
 			PluginScript.Instance.showFacebook("YOUR_FACEBOOK_PAGE_ID");

@@ -14,7 +14,6 @@ public class LanguageButtons : MonoBehaviour {
 		GlobalVars.Instance.selectedLanguage = buttonLanguage;
 		ManagerPref.Instance.saveLanguage();
 		transform.parent.GetComponent<LanguageScript>().show(false);
-		ManagerHome.Instance.currentPanel = ManagerHome.Instance.PanelShop.GetComponent<shopScript>().lastPanel;
 		Refresh();
 	}
 	
@@ -31,6 +30,9 @@ public class LanguageButtons : MonoBehaviour {
 			break;
 		case GlobalEnums.enumGameUIRoot.ChallengeHard:
 			ManagerHome.Instance.PanelChallengeHard.GetComponent<panelChallengeScript>().Refresh();
+			break;
+		case GlobalEnums.enumGameUIRoot.Level:
+			ManagerHome.Instance.PanelLevel.GetComponent<PanelLevelScript>().afficherLevel();
 			break;
 		case GlobalEnums.enumGameUIRoot.TimeAttack:
 			ManagerHome.Instance.PanelTimeAttack.GetComponent<TimeAttackScript>().Refresh();

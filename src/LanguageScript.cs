@@ -28,6 +28,7 @@ public class LanguageScript : MonoBehaviour {
 			isShow = true;
 			button.gameObject.SetActiveRecursively(true);
 			lastPanel = ManagerHome.Instance.currentPanel;
+			ManagerHome.Instance.currentPanel = GlobalEnums.enumGameUIRoot.Language;
 		} else {
 			TweenPosition.Begin(this.gameObject, 1f, this.gameObject.transform.localPosition);
 			tp.from = transform.localPosition;

@@ -395,8 +395,6 @@ public class ManagerHome : MonoBehaviour {
 					break;
 			case GlobalEnums.enumGameUIRoot.Language:
 				PanelLanguage.GetComponent<LanguageScript>().show(false);
-				// Language returns to the shop's lastPanel.
-				currentPanel =  PanelShop.GetComponent<shopScript>().lastPanel;
 				break;
 		}
 	}

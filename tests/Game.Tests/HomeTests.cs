@@ -232,6 +232,42 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALanguageChosenInTheShopComesBackToTheShop()
+		{
+			Returning();
+			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelMenu/Shop");
+			driver.Click("UI/PanelBackground/Language");
+			driver.Click("UI/PanelLangue/fr");
+			Assert.Equal(P.Shop, Panel);
+			driver.Click("UI/PanelShop/Back");
+			Assert.Equal(P.Menu, Panel);
+			Assert.NotNull(driver.Find("UI/PanelMenu/Challenge"));
+			driver.Key("Escape");
+			Assert.Equal(P.Main, Panel);
+			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void ALanguageChosenOnALevelGridShowsThatLanguagesProgress()
+		{
+			Returning();
+			Progress("Easy", 1, 2);
+			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelMenu/Challenge");
+			driver.Click("UI/PanelChallenge/Easy");
+			driver.Click("UI/PanelChallengeEasy/Pack1");
+			Assert.True(Get<ButtonLevelScript>("UI/PanelLevel/Grid/2").unlock);
+			driver.Click("UI/PanelBackground/Language");
+			driver.Click("UI/PanelLangue/fr");
+			Assert.Equal(P.Level, Panel);
+			Assert.False(Get<ButtonLevelScript>("UI/PanelLevel/Grid/2").unlock);
+			Assert.Equal("0%", Text("UI/PanelLevel/Percent"));
+		}
+
+		[Fact]
 		public void TheSoundButtonIsSavedAndSilencesTheGame()
 		{
 			Returning();
