@@ -5,16 +5,15 @@ public class ABTesting : MonoBehaviour {
 	public int ngroups;
 	public int[] repartitions;
 	
-	private int group_ = 0;
+	private int group_ = -1;
 	/// <summary>
-	/// Group 0 doubles as "not yet assigned", so a player in group 0 is re-read from PlayerPrefs,
-	/// and re-rolled when the stored value is still 0.
+	/// -1, which no group takes, stands for "not yet drawn": a drawn group (0 too) is kept.
 	/// </summary>
 	public int group {
 		get{
-			if(group_ == 0){
-				group_ = PlayerPrefs.GetInt ("abtesting_group");
-				if(group_ == 0){
+			if(group_ == -1){
+				group_ = PlayerPrefs.GetInt ("abtesting_group", -1);
+				if(group_ == -1){
 					int nparts = 0;
 					foreach(int p in repartitions){
 						nparts += p;

@@ -169,7 +169,6 @@ public class ManagerGame : MonoBehaviour {
 		ManagerPref pref = ManagerPref.Instance;
 		coinsWin = isCurrentLevel ? Mathf.Min(40, 5 * (1 + (int)difficulty)) : 0;
 		gv.coins += coinsWin;
-		pref.savePrefUser();
 		bool lastLevel = gv.selectedLevel >= pref.currentPack.levels.Count - 1;
 		if(isCurrentLevel){
 			if(!lastLevel){
@@ -180,6 +179,8 @@ public class ManagerGame : MonoBehaviour {
 			}
 			pref.resetWords(langue, difficulty);
 		}
+		// après la progression, pour que la copie du cloud ait les deux
+		pref.savePrefUser();
 
 		// Level suivant, ou premier level du pack suivant (retour au pack 1 après le dernier)
 		if(!lastLevel){

@@ -454,7 +454,7 @@ public class ManagerPref : MonoBehaviour
 
     public void saveDate(DateTime date)
     {
-        PlayerPrefs.SetString("date", date.ToString() );
+        PlayerPrefs.SetString("date", date.ToString(System.Globalization.CultureInfo.InvariantCulture) );
         PlayerPrefs.Save();
     }
 
@@ -463,7 +463,7 @@ public class ManagerPref : MonoBehaviour
         string temp = PlayerPrefs.GetString("date", string.Empty );
         if (temp != string.Empty)
         {
-            return DateTime.Parse(temp);
+            return DateTime.Parse(temp, System.Globalization.CultureInfo.InvariantCulture);
         }
         return DateTime.MinValue;
     }
@@ -577,6 +577,7 @@ public class ManagerPref : MonoBehaviour
 	{
 		int tempScore=0;
 		int tempLoaded=0;
+		int tempLevel=0;
 		string[] split = data.Split("/".ToCharArray());
 		
 
@@ -620,31 +621,26 @@ public class ManagerPref : MonoBehaviour
 				}
 				break;
 			case "max_level":
-				tempScore = int.Parse(subsplit[3]);
-				tempLoaded= PlayerPrefs.GetInt(subsplit[0]+"|"+subsplit[1]+"|"+subsplit[2], -1);
-				
-				if(tempScore>tempLoaded)
-				{
-					PlayerPrefs.SetInt(subsplit[0]+"|"+subsplit[1]+"|"+subsplit[2], tempScore);
-					
-				}
+				// le level compte dans son pack : il est pris avec le max_pack qui le suit
+				tempLevel = int.Parse(subsplit[3]);
 				break;
 				
 			case "max_pack":
 				tempScore = int.Parse(subsplit[3]);
-				tempLoaded= PlayerPrefs.GetInt(subsplit[0]+"|"+subsplit[1]+"|"+subsplit[2], -1);
+				tempLoaded= PlayerPrefs.GetInt(subsplit[0]+"|"+subsplit[1]+"|"+subsplit[2], 1);
 				
-				if(tempScore>tempLoaded)
+				// comme onCloudFinish : le pack le plus loin avec son level, ou le plus grand level du même pack
+				if(tempScore>tempLoaded || (tempScore==tempLoaded && tempLevel>PlayerPrefs.GetInt("max_level|"+subsplit[1]+"|"+subsplit[2], 0)))
 				{
 					PlayerPrefs.SetInt(subsplit[0]+"|"+subsplit[1]+"|"+subsplit[2], tempScore);
-					
+					PlayerPrefs.SetInt("max_level|"+subsplit[1]+"|"+subsplit[2], tempLevel);
 				}
 				break;
 			}
 		}
 
 		PlayerPrefs.Save();
-        saveAllData();
+        savePrefUser();
 	}
 
     

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Host;
@@ -17,6 +18,7 @@ namespace Game.Tests
 		protected static readonly string Root = FindRoot();
 		protected readonly string data = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		protected readonly List<string> errors = new List<string>();
+		readonly CultureInfo culture = CultureInfo.CurrentCulture;
 		protected Driver driver;
 
 		protected GameTest()
@@ -26,8 +28,7 @@ namespace Game.Tests
 			Application.persistentDataPath = data;
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 			Environment.SetEnvironmentVariable("WWW_BASE", null);
-			Engine.Reset();
-			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			Quit();
 			UnityEngine.Random.InitState(7);
 			Debug.logInfo = false;
 			Debug.onError += errors.Add;
@@ -37,6 +38,7 @@ namespace Game.Tests
 		{
 			Debug.onError -= errors.Add;
 			Engine.Reset();
+			CultureInfo.CurrentCulture = culture;
 			Environment.SetEnvironmentVariable("WWW_BASE", null);
 			if (Directory.Exists(data)) Directory.Delete(data, true);
 		}
@@ -46,6 +48,14 @@ namespace Game.Tests
 			string dir = AppContext.BaseDirectory;
 			while (!Directory.Exists(Path.Combine(dir, "Assets", "Resources"))) dir = Path.GetDirectoryName(dir);
 			return dir;
+		}
+
+		/// <summary>The game quits, to start again on the same GAME_DATA; on a new device the PlayerPrefs file is gone, the cloud kept.</summary>
+		protected void Quit(bool newDevice = false)
+		{
+			if (newDevice) File.Delete(Path.Combine(data, "playerprefs.json"));
+			Engine.Reset();
+			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
 		protected Driver Start(string scene)
@@ -96,7 +106,7 @@ namespace Game.Tests
 		/// <summary>A player who came back just now: the intro's date is saved, so Play opens the menu.</summary>
 		protected static void Returning()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.ToString());
+			PlayerPrefs.SetString("date", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 		}
 

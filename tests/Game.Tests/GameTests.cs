@@ -55,6 +55,12 @@ namespace Game.Tests
 			Assert.Equal(0, PlayerPrefs.GetInt("max_level|en|Easy"));
 			driver.Click("UI/PanelGoodJob/Next");
 			Assert.Equal("Easy 2 - 1", Text("UI/PanelGame/Level"));
+			Quit();
+			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelMenu/Challenge");
+			driver.Click("UI/PanelChallenge/Easy");
+			Assert.Equal("0%", Text("UI/PanelChallengeEasy/Pack2/Percent"));
 		}
 
 		[Fact]

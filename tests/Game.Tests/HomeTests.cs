@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using P = GlobalEnums.enumGameUIRoot;
@@ -44,7 +45,7 @@ namespace Game.Tests
 		[Fact]
 		public void AReturningPlayerGetsCoinsForTheTimeAway()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString());
+			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString(CultureInfo.InvariantCulture));
 			User(30);
 			Start("Home");
 			Assert.Equal(80, Vars.coins);
@@ -53,6 +54,22 @@ namespace Game.Tests
 			Assert.Equal("Welcome back! Here are some coins for the time you were away.", Text("UI/PanelDial/Label2"));
 			driver.Wait(3f);
 			Assert.False(Get<dialScript>("UI/PanelDial").isShow);
+			Quit();
+			Start("Home");
+			Assert.Equal(80, Vars.coins);
+		}
+
+		[Fact]
+		public void TheDateSavedUnderOneLanguageIsReadUnderAnother()
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Start("Home");
+			Quit();
+			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+			Start("Home");
+			driver.Wait(6f);
+			Assert.True(Get<mainScript>("UI/PanelMain").animationEnd);
+			Assert.Empty(errors);
 		}
 
 		[Fact]

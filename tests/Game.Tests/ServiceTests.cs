@@ -1,5 +1,3 @@
-using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -48,18 +46,30 @@ namespace Game.Tests
 			driver.Click("UI/PanelShop/BuyAll");
 			Assert.Equal(880, Vars.coins);
 
-			// The same player on a new device: no PlayerPrefs, the same cloud.
-			Engine.Reset();
-			File.Delete(Path.Combine(data, "playerprefs.json"));
-			PlayerPrefs.Reload();
-			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			// The same player on a new device: no PlayerPrefs, the same cloud; then Play, Pause, Home.
+			Quit(true);
 			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelGame/Pause");
+			driver.Click("UI/PanelPause/Home");
 			Assert.Equal(880, Vars.coins);
 			Assert.Equal(2, Vars.hint_all);
 			Assert.Equal(2, ManagerPref.Instance.load_max_pack(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Easy));
 			Assert.Equal(3, ManagerPref.Instance.load_max_level(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Easy));
 			Assert.Equal(7, ManagerPref.Instance.loadScoreTimeAttack(GlobalEnums.enumLanguage.en, GlobalEnums.enumDifficulty.Medium));
 			Assert.Empty(errors);
+		}
+
+		[Fact]
+		public void MergingTwoDevicesTakesTheFurtherPackWithItsOwnLevel()
+		{
+			Progress("Easy", 1, 3);
+			Start("Home");
+			Quit(true);
+			Progress("Easy", 2, 0);
+			Start("Home");
+			Assert.Equal(2, PlayerPrefs.GetInt("max_pack|en|Easy"));
+			Assert.Equal(0, PlayerPrefs.GetInt("max_level|en|Easy"));
 		}
 
 		[Fact]
@@ -123,8 +133,20 @@ namespace Game.Tests
 			int group = PlayerPrefs.GetInt("abtesting_group");
 			Assert.Contains("[Plugin] track ABTesting/group" + group + "/version1", printed);
 			Engine.Reset();
-			PlayerPrefs.SetInt("abtesting_group", 1);
-			Assert.Contains("[Plugin] track ABTesting/group1/version1", Printed(() => Start("Home")));
+			PlayerPrefs.SetInt("abtesting_group", 2);
+			Assert.Contains("[Plugin] track ABTesting/group2/version1", Printed(() => Start("Home")));
+		}
+
+		[Fact]
+		public void AGroupZeroPlayerStaysInGroupZero()
+		{
+			PlayerPrefs.SetInt("abtesting_group", 0);
+			PlayerPrefs.Save();
+			for (int i = 0; i < 3; i++)
+			{
+				Quit();
+				Assert.Contains("[Plugin] track ABTesting/group0/version1", Printed(() => Start("Home")));
+			}
 		}
 	}
 }
