@@ -62,11 +62,12 @@ namespace Game.Tests
 		[Fact]
 		public void TheDateSavedUnderOneLanguageIsReadUnderAnother()
 		{
-			CultureInfo.CurrentCulture = new CultureInfo("en-US");
-			Start("Home");
-			Quit();
-			CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
-			Start("Home");
+			foreach (string name in new[] { "en-US", "fr-FR", "en-US" })
+			{
+				Quit();
+				CultureInfo.CurrentCulture = new CultureInfo(name);
+				Start("Home");
+			}
 			driver.Wait(6f);
 			Assert.True(Get<mainScript>("UI/PanelMain").animationEnd);
 			Assert.Empty(errors);
