@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using P = GlobalEnums.enumGameUIRoot;
@@ -60,7 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void ANewMessageStopsTheTimerOfTheOneBefore()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString());
+			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString(CultureInfo.InvariantCulture));
 			Start("Home");
 			driver.Click("UI/PanelMain/PlayGames");
 			driver.Wait(3f);
@@ -71,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void AReturningPlayerGetsCoinsForTheTimeAway()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString());
+			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString(CultureInfo.InvariantCulture));
 			User(30);
 			Start("Home");
 			Assert.Equal(80, Vars.coins);
@@ -80,6 +81,23 @@ namespace Game.Tests
 			Assert.Equal("Welcome back! Here are some coins for the time you were away.", Text("UI/PanelDial/Label2"));
 			driver.Wait(3f);
 			Assert.False(Get<dialScript>("UI/PanelDial").isShow);
+			Quit();
+			Start("Home");
+			Assert.Equal(80, Vars.coins);
+		}
+
+		[Fact]
+		public void TheDateSavedUnderOneLanguageIsReadUnderAnother()
+		{
+			foreach (string name in new[] { "en-US", "fr-FR", "en-US" })
+			{
+				Quit();
+				CultureInfo.CurrentCulture = new CultureInfo(name);
+				Start("Home");
+			}
+			driver.Wait(6f);
+			Assert.True(Get<mainScript>("UI/PanelMain").animationEnd);
+			Assert.Empty(errors);
 		}
 
 		[Fact]
