@@ -172,7 +172,7 @@ public class ColorHsl{
 			R_ = X;
 			B_ = chroma;
 		}
-		else if (H<6)
+		else if (H<=6)
 		{
 			R_ = chroma;
 			B_ = X;

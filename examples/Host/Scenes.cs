@@ -65,6 +65,11 @@ namespace Host
 			Add<UIGrid>(intro.wrapContent);
 			intro.uiSlider = Add<UISlider>(Obj("Loading", root, 0, -180));
 			intro.labelProgress = Label("Progress", intro.uiSlider.gameObject, "0%");
+			Add<UIButtonMessage>(Clickable("Play", root, 0, -250), m =>
+			{
+				m.target = root;
+				m.functionName = "loadNextScene";
+			});
 		}
 
 		static void DialogDemo()
@@ -339,7 +344,6 @@ namespace Host
 			UISprite playGames = services.GetComponent<UISprite>();
 			playGames.spriteName = "playgames";
 			dial.playGames_Button = playGames;
-			Add<PieceSecretScript>(Clickable("PieceSecret", main, 250, -120));
 			GameObject aotd = Clickable("AppOfDay_Texture", main, -250, -120);
 			UITexture aotdTexture = Add<UITexture>(aotd, t => t.enabled = false);
 			Add<AppOfTheDay>(aotd, a => a.spriteButton = aotdTexture);
@@ -356,6 +360,8 @@ namespace Host
 			HomeButton("Challenge", menu, B.Challenge, "res_challenge", 0, 60);
 			HomeButton("TimeAttack", menu, B.TimeAttack, "res_time_attack", 0, 0);
 			HomeButton("Shop", menu, B.Shop, "res_shop", 0, -60);
+			// On the menu, which ticketScript makes the current panel when the coupon panel closes.
+			Add<PieceSecretScript>(Clickable("PieceSecret", menu, 250, -120));
 			mh.PanelMenu = menu.GetComponent<UIPanel>();
 
 			// ---------- challenge ----------

@@ -20,7 +20,8 @@ public class DialogBox : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		isOpen = true;
-		Debug.Log("[DialogBox] " + type + " \"" + titleText + "\": " + contentText + " [" + yesText + "] [" + noText + "]");
+		Debug.Log("[DialogBox] " + type + " \"" + titleText + "\": " + contentText + " [" + yesText + "] [" + noText + "]"
+			+ " [" + noAskText + "] first ask: " + isFirstAskForRate);
 	}
 
 	public void close()

@@ -37,6 +37,15 @@ public class UIButton : MonoBehaviour
 	public GameObject tweenTarget;
 }
 
+/// <summary>On a click, sends functionName to target, with the clicked object.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick() { target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver); }
+}
+
 public class UIPanel : MonoBehaviour
 {
 	public Vector4 clipRange;

@@ -32,7 +32,8 @@ namespace Game.Tests
 
 		void EnterCoupon(string code)
 		{
-			for (int i = 0; i < 10; i++) driver.Click("UI/PanelMain/PieceSecret");
+			driver.Click("UI/PanelMain/Play");
+			for (int i = 0; i < 10; i++) driver.Click("UI/PanelMenu/PieceSecret");
 			Assert.True(Get<ticketScript>("UI/PanelTicket").isShow);
 			Assert.Equal("Enter coupon ID", Text("UI/PanelTicket/Input"));
 			driver.Type("UI/PanelTicket/Input", code);
@@ -50,6 +51,11 @@ namespace Game.Tests
 			Assert.StartsWith("130,", PlayerPrefs.GetString("user"));
 			Assert.Equal("+ 100", Text("UI/PanelDial/LabelNextSprite"));
 			Assert.False(driver.Find("UI").transform.Find("PanelTicket").gameObject.activeSelf);
+			driver.Click("UI/PanelDial/Close");
+			driver.Key("Escape");
+			Assert.Equal(GlobalEnums.enumGameUIRoot.Main, ManagerHome.Instance.currentPanel);
+			driver.Key("Escape");
+			Assert.Equal(GlobalEnums.enumGameUIRoot.Quit, ManagerHome.Instance.currentPanel);
 			Assert.Empty(errors);
 		}
 
@@ -79,7 +85,7 @@ namespace Game.Tests
 			Assert.Contains("[Application] OpenURL https://store.example/app/com.example.puzzle.two", printed);
 			driver.Wait(3f);
 			Assert.Equal("100%", Text("IntroRoot/Loading/Progress"));
-			printed = Printed(() => driver.Key("Escape"));
+			printed = Printed(() => driver.Click("IntroRoot/Play"));
 			Assert.Contains("IntroScreen/PlayButton/ClickedItem", printed);
 			Assert.Equal("Home", Application.loadedLevelName);
 			Assert.Contains("Dalrevan Request : OK motsmeles", printed);
@@ -135,12 +141,14 @@ namespace Game.Tests
 		[Fact]
 		public void WithoutTheServerTheCouponAndTheIntroFailWithoutACrash()
 		{
+			Returning();
 			Start("Intro");
 			Assert.Equal(0, driver.Find("IntroRoot/ScrollView/Grid").transform.childCount);
-			driver.Key("Escape");
+			Assert.Contains("IntroScreen/PlayButton/NOTClickedItem", Printed(() => driver.Click("IntroRoot/Play")));
 			Assert.Equal("Home", Application.loadedLevelName);
 			errors.Clear();
-			for (int i = 0; i < 10; i++) driver.Click("UI/PanelMain/PieceSecret");
+			driver.Click("UI/PanelMain/Play");
+			for (int i = 0; i < 10; i++) driver.Click("UI/PanelMenu/PieceSecret");
 			driver.Type("UI/PanelTicket/Input", "WELCOME");
 			driver.Click("UI/PanelTicket/BtnTicketYes");
 			Assert.Equal("Error. Try again please", Text("UI/PanelDial/Label2"));

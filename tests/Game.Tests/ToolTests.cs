@@ -87,7 +87,7 @@ namespace Game.Tests
 			Assert.Contains("[Yes] [No]", printed);
 			DialogBox box = Get<DialogBox>("DemoRoot/DialogBox");
 			Assert.True(box.isOpen);
-			Assert.Equal("Don't remind me !", box.noAskText);
+			Assert.Contains("[Don't remind me !] first ask: True", printed);
 			driver.Click("DemoRoot/DialogBox/DIALOGUE_VALID");
 			driver.Click("DemoRoot/DialogBox/DIALOGUE_NEWS");
 			Assert.True(box.isOpen);
@@ -140,6 +140,7 @@ namespace Game.Tests
 			Assert.Equal(0.5f, back.a);
 			Color magenta = new ColorHsl(300, 1f, 0.5f).getRGBColor();
 			Assert.Equal(new Color(1f, 0f, 1f), magenta);
+			Assert.Equal(new Color(1f, 0f, 0f), new ColorHsl(360, 1f, 0.5f).getRGBColor());
 		}
 	}
 }
