@@ -8,7 +8,6 @@ public class DialogBox : MonoBehaviour
 	public DialogType type;
 	public bool isFirstAskForRate;
 	public string noAskText, titleText, contentText, yesText, noText;
-	public bool isOpen;
 
 	public void setPromptTexts(string yes, string no)
 	{
@@ -19,13 +18,11 @@ public class DialogBox : MonoBehaviour
 	public void open()
 	{
 		gameObject.SetActive(true);
-		isOpen = true;
 		Debug.Log("[DialogBox] " + type + " \"" + titleText + "\": " + contentText + " [" + yesText + "] [" + noText + "]");
 	}
 
 	public void close()
 	{
-		isOpen = false;
 		gameObject.SetActive(false);
 	}
 }

@@ -168,13 +168,6 @@ public class PluginScript : MonoBehaviour
 		return steps;
 	}
 
-	/// <summary>For tests: the steps recorded for id, 0 when none.</summary>
-	public int achievementSteps(string id)
-	{
-		Dictionary<string, int> steps = loadAchievementSteps();
-		return steps.ContainsKey(id) ? steps[id] : 0;
-	}
-
 	public void submitAchievement(string id)
 	{
 		Dictionary<string, int> steps = loadAchievementSteps();

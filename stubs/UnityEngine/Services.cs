@@ -211,12 +211,11 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Maps world and screen one to one.</summary>
+	/// <summary>Maps world and screen one to one; the aspect starts from the screen's shape.</summary>
 	public class Camera : Behaviour
 	{
-		public float aspect = 800f / 480f;
+		public float aspect = (float)Screen.width / Screen.height;
 		public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
-		public static Camera main { get { return FindObjectOfType<Camera>(); } }
 		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
 		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
 	}

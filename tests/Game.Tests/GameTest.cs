@@ -27,6 +27,8 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 			Environment.SetEnvironmentVariable("WWW_BASE", null);
 			Engine.Reset();
+			Screen.width = 800;
+			Screen.height = 480;
 			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			UnityEngine.Random.InitState(7);
 			Debug.logInfo = false;

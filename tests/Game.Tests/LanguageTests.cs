@@ -31,8 +31,15 @@ namespace Game.Tests
 				Assert.Equal(texture.mainTexture.height / 200f * coef, logo.transform.localScale.y, 4);
 				Assert.Contains("[Plugin] showWeb " + magazine, Printed(() => driver.Click("UI/PanelMain/PartnerLogo")));
 			}
+		}
 
-			// The same everywhere: the camera's ratio, the platform's buttons, the title's fit.
+		// The same in every language: the camera's ratio on a wide screen, the platform's buttons, the title's fit.
+		[Fact]
+		public void TheHomeScreenFitsAWideScreen()
+		{
+			Screen.width = 1280;
+			Screen.height = 720;
+			Start("Home");
 			Assert.Equal(800f / 480f, Get<Camera>("Camera").aspect);
 			Assert.Equal(new Vector3(800, 480, 1), driver.Find("UI/PanelBackground/Background").transform.localScale);
 			Assert.Null(driver.Find("UI/PanelMain").transform.Find("GameCenter"));

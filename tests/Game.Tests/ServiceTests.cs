@@ -85,18 +85,22 @@ namespace Game.Tests
 		[Fact]
 		public void AchievementsAreSubmittedOnceTheirValuesReachTheMaximumAfterTheFirstSync()
 		{
-			Start("Home");
-			AchievmentPlayerPref achievements = Get<AchievmentPlayerPref>("Achievements");
-			achievements.observers[0].preference.f.Set(1000);
-			achievements.observersArrayInt[0].preference.f[0] = 3;
-			Assert.Equal(0, PluginScript.Instance.achievementSteps("ach_levels"));
-			driver.Wait(10f);
-			Assert.Equal(10, PluginScript.Instance.achievementSteps("ach_coins_1000"));
-			Assert.Equal(3, PluginScript.Instance.achievementSteps("ach_levels"));
+			AchievmentPlayerPref achievements = null;
+			string printed = Printed(() =>
+			{
+				Start("Home");
+				achievements = Get<AchievmentPlayerPref>("Achievements");
+				achievements.observers[0].preference.f.Set(1000);
+				achievements.observersArrayInt[0].preference.f[0] = 3;
+			});
+			Assert.DoesNotContain("submitAchievement", printed);
+			printed = Printed(() => driver.Wait(10f));
+			Assert.Contains("[Plugin] submitAchievement ach_coins_1000", printed);
+			Assert.Contains("[Plugin] submitAchievementIncrement ach_levels +3 = 3", printed);
 			achievements.observersArrayInt[0].preference.f[0] = 5;
-			driver.Wait(5f);
-			Assert.Equal(5, PluginScript.Instance.achievementSteps("ach_levels"));
-			Assert.Equal(0, PluginScript.Instance.achievementSteps("ach_shared"));
+			printed += Printed(() => driver.Wait(5f));
+			Assert.Contains("[Plugin] submitAchievementIncrement ach_levels +2 = 5", printed);
+			Assert.DoesNotContain("ach_shared", printed);
 		}
 
 		[Fact]

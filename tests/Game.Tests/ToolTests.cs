@@ -86,13 +86,11 @@ namespace Game.Tests
 			Assert.Contains("Titre de la Box", printed);
 			Assert.Contains("[Yes] [No]", printed);
 			DialogBox box = Get<DialogBox>("DemoRoot/DialogBox");
-			Assert.True(box.isOpen);
 			Assert.Equal("Don't remind me !", box.noAskText);
 			driver.Click("DemoRoot/DialogBox/DIALOGUE_VALID");
 			driver.Click("DemoRoot/DialogBox/DIALOGUE_NEWS");
-			Assert.True(box.isOpen);
+			Assert.True(box.gameObject.activeSelf);
 			driver.Click("DemoRoot/DialogBox/DIALOGUE_NO");
-			Assert.False(box.isOpen);
 			Assert.False(box.gameObject.activeSelf);
 		}
 
