@@ -15,11 +15,6 @@ public class AdvancedButton : MonoBehaviour
 			listeners.Add(a);
 		}
 
-		public void RemoveListener(Action a)
-		{
-			listeners.Remove(a);
-		}
-
 		public void Invoke()
 		{
 			foreach (Action a in listeners.ToArray())

@@ -156,12 +156,10 @@ public class TweenPosition : UITweener
 		tp.callWhenFinished = null;
 		tp.direction = 1;
 		tp.factor = 0f;
-		tp.Rewind();
+		tp.Reset();
 		tp.enabled = true;
 		return tp;
 	}
-
-	void Rewind() { Reset(); }
 }
 
 public class TweenRotation : UITweener

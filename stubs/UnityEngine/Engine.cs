@@ -49,7 +49,6 @@ namespace UnityEngine
 			loading = 0;
 			QuitRequested = false;
 			Time.time = 0;
-			Time.frameCount = 0;
 			Application.loadedLevelName = string.Empty;
 			PlayerPrefs.Reload();
 		}
@@ -212,8 +211,7 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 1 ? new[] { value } : null;
 			try
 			{
-				object result = m.Invoke(mb, args);
-				if (result is IEnumerator routine && name == "Start") StartCoroutine(mb, routine, null);
+				m.Invoke(mb, args);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -230,7 +228,6 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Time.fixedDeltaTime = deltaTime;
 			Time.time += deltaTime;
-			Time.frameCount++;
 			foreach (MonoBehaviour mb in Behaviours())
 				if (!mb.started)
 				{
@@ -296,7 +293,7 @@ namespace UnityEngine
 
 		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
 		{
-			foreach (Coroutine co in coroutines.FindAll(r => r.owner == owner && (methodName == null || r.methodName == methodName)))
+			foreach (Coroutine co in coroutines.FindAll(r => r.owner == owner && r.methodName == methodName))
 				co.done = true;
 			coroutines.RemoveAll(r => r.done);
 		}

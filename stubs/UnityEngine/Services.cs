@@ -46,7 +46,6 @@ namespace UnityEngine
 		public static string loadedLevelName = string.Empty;
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name); }
-		public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneName(index)); }
 
 		public static AsyncOperation LoadLevelAsync(int index)
 		{
@@ -84,7 +83,6 @@ namespace UnityEngine
 		public static float time;
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount;
 	}
 
 	public static class Input
@@ -106,7 +104,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -128,20 +125,14 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { return S.ints.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { S.ints[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return S.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { S.floats[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { S.strings[key] = value; }
-		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
-		public static void DeleteAll() { store = new Store(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(S)); }
 	}
 
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
 		public override string ToString() { return text; }
 	}
 
@@ -166,7 +157,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public byte[] data;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
@@ -176,7 +166,6 @@ namespace UnityEngine
 			if (bytes == null || bytes.Length < 24 || bytes[0] != 0x89 || bytes[1] != 'P' || bytes[2] != 'N' || bytes[3] != 'G') return false;
 			width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
 			height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
-			data = bytes;
 			return true;
 		}
 	}
@@ -192,11 +181,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float spatialBlend;
-		public bool loop;
 		float endTime = -1f;
 		float pausedLeft = -1f;
 
-		public bool isPlaying { get { return endTime >= 0 && (loop || Time.time < endTime); } }
+		public bool isPlaying { get { return endTime >= 0 && Time.time < endTime; } }
 		public void Play()
 		{
 			float length = pausedLeft >= 0 ? pausedLeft : (clip != null ? clip.length : 0f);
@@ -236,18 +224,16 @@ namespace UnityEngine
 		public void AddField(string name, string value) { fields.Add(WebUtility.UrlEncode(name) + "=" + WebUtility.UrlEncode(value)); }
 		public void AddField(string name, int value) { AddField(name, value.ToString()); }
 		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 	}
 
 	/// <summary>
 	/// Real HTTP, done when constructed. WWW_BASE, when set, takes the place of the URL's scheme, host and port.
 	/// No automatic decompression; response header names upper-cased as the engine gives them.
 	/// </summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { AutomaticDecompression = DecompressionMethods.None }) { Timeout = TimeSpan.FromSeconds(10) };
 
-		public string url { get; private set; }
 		public bool isDone { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
@@ -255,12 +241,9 @@ namespace UnityEngine
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			try
 			{
 				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url));
@@ -308,7 +291,6 @@ namespace UnityEngine
 		}
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public void Dispose() { }
 	}
 }
 
