@@ -8,7 +8,6 @@ public class DialogBox : MonoBehaviour
 	public DialogType type;
 	public bool isFirstAskForRate;
 	public string noAskText, titleText, contentText, yesText, noText;
-	public bool isOpen;
 
 	public void setPromptTexts(string yes, string no)
 	{
@@ -19,14 +18,12 @@ public class DialogBox : MonoBehaviour
 	public void open()
 	{
 		gameObject.SetActive(true);
-		isOpen = true;
 		Debug.Log("[DialogBox] " + type + " \"" + titleText + "\": " + contentText + " [" + yesText + "] [" + noText + "]"
 			+ " [" + noAskText + "] first ask: " + isFirstAskForRate);
 	}
 
 	public void close()
 	{
-		isOpen = false;
 		gameObject.SetActive(false);
 	}
 }

@@ -55,6 +55,8 @@ namespace Game.Tests
 		{
 			if (newDevice) File.Delete(Path.Combine(data, "playerprefs.json"));
 			Engine.Reset();
+			Screen.width = 800;
+			Screen.height = 480;
 			typeof(GlobalVars).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		}
 
