@@ -34,8 +34,8 @@ namespace UnityEngine
 			get
 			{
 				string code = (Environment.GetEnvironmentVariable("LANG") ?? "en").Split('_', '.', '-')[0].ToLowerInvariant();
-				string[] codes = { "da", "de", "el", "en", "es", "fi", "fr", "it", "nl", "pt", "ru", "cs", "hu", "id", "ja", "ko", "lt", "pl", "ro", "sv", "tr", "zh", "sk", "sl", "he", "nb", "no", "th" };
-				SystemLanguage[] langs = { SystemLanguage.Danish, SystemLanguage.German, SystemLanguage.Greek, SystemLanguage.English, SystemLanguage.Spanish, SystemLanguage.Finnish, SystemLanguage.French, SystemLanguage.Italian, SystemLanguage.Dutch, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Czech, SystemLanguage.Hungarian, SystemLanguage.Indonesian, SystemLanguage.Japanese, SystemLanguage.Korean, SystemLanguage.Lithuanian, SystemLanguage.Polish, SystemLanguage.Romanian, SystemLanguage.Swedish, SystemLanguage.Turkish, SystemLanguage.Chinese, SystemLanguage.Slovak, SystemLanguage.Slovenian, SystemLanguage.Hebrew, SystemLanguage.Norwegian, SystemLanguage.Norwegian, SystemLanguage.Thai };
+				string[] codes = { "da", "de", "el", "en", "es", "fi", "fr", "it", "nl", "pt", "ru", "cs", "hu", "id", "ja", "ko", "lt", "pl", "ro", "sv", "tr", "zh", "sk", "sl", "he", "nb", "no", "th", "hr", "sr" };
+				SystemLanguage[] langs = { SystemLanguage.Danish, SystemLanguage.German, SystemLanguage.Greek, SystemLanguage.English, SystemLanguage.Spanish, SystemLanguage.Finnish, SystemLanguage.French, SystemLanguage.Italian, SystemLanguage.Dutch, SystemLanguage.Portuguese, SystemLanguage.Russian, SystemLanguage.Czech, SystemLanguage.Hungarian, SystemLanguage.Indonesian, SystemLanguage.Japanese, SystemLanguage.Korean, SystemLanguage.Lithuanian, SystemLanguage.Polish, SystemLanguage.Romanian, SystemLanguage.Swedish, SystemLanguage.Turkish, SystemLanguage.Chinese, SystemLanguage.Slovak, SystemLanguage.Slovenian, SystemLanguage.Hebrew, SystemLanguage.Norwegian, SystemLanguage.Norwegian, SystemLanguage.Thai, SystemLanguage.SerboCroatian, SystemLanguage.SerboCroatian };
 				int i = Array.IndexOf(codes, code);
 				return i < 0 ? SystemLanguage.English : langs[i];
 			}

@@ -231,7 +231,7 @@ namespace Game.Tests
 				foreach (string button in new[] { "Share", "Facebook", "MoreGames", "OtherGames", "PartnerLogo" })
 					driver.Click("UI/PanelMain/" + button);
 			});
-			Assert.Contains("[Plugin] share Share Shuffle Words | Play Shuffle Words with me! | I am playing Shuffle Words", printed);
+			Assert.Contains("[Plugin] share Share SHUFFLE | Play SHUFFLE with me! | I am playing SHUFFLE", printed);
 			Assert.Contains("https://store.example/app/com.example.game.shuffle", printed);
 			Assert.Contains("[Plugin] showFacebook", printed);
 			Assert.Contains("[Plugin] showMoreGames", printed);

@@ -7,11 +7,11 @@ namespace Game.Tests
 	public class LanguageTests : GameTest
 	{
 		[Theory]
-		[InlineData("en_US.UTF-8", "title_en", "partner_en", "Magazine One", "In partnership with", "More Games from")]
-		[InlineData("fr_CA.UTF-8", "title_fr", "partner_frca", "Magazine Two", "En partenariat avec", "Plus de jeux de")]
-		[InlineData("fr_FR.UTF-8", "title_fr", "partner_frfr", "Magazine Three", "En partenariat avec", "Plus de jeux de")]
-		[InlineData("nl_NL.UTF-8", "title_nl", null, null, "In samenwerking met", "More Games from")]
-		public void TheScreensFollowTheSystemLanguage(string lang, string title, string partner, string magazine, string partnership, string moreGames)
+		[InlineData("en_US.UTF-8", "title_en", "partner_en", "Magazine One", "In partnership with", "More Games from", "Play")]
+		[InlineData("fr_CA.UTF-8", "title_fr", "partner_frca", "Magazine Two", "En partenariat avec", "Plus de jeux de", "Jouer")]
+		[InlineData("fr_FR.UTF-8", "title_fr", "partner_frfr", "Magazine Three", "En partenariat avec", "Plus de jeux de", "Jouer")]
+		[InlineData("nl_NL.UTF-8", "title_nl", null, null, "In samenwerking met", "More Games from", "Spelen")]
+		public void TheScreensFollowTheSystemLanguage(string lang, string title, string partner, string magazine, string partnership, string moreGames, string playWord)
 		{
 			Environment.SetEnvironmentVariable("LANG", lang);
 			Start("Intro");
@@ -38,6 +38,8 @@ namespace Game.Tests
 			Assert.Null(driver.Find("UI/PanelMain").transform.Find("GameCenter"));
 			Assert.NotNull(driver.Find("UI/PanelMain/PlayGames"));
 			UILabel play = Get<UILabel>("UI/PanelMain/Play/Label");
+			Assert.Equal(playWord, play.text);
+			Assert.DoesNotContain("res_", driver.Screen());
 			Assert.Equal(3f / play.text.Length, play.transform.localScale.x, 4);
 		}
 	}

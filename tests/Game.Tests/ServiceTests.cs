@@ -31,7 +31,7 @@ namespace Game.Tests
 			Assert.StartsWith("3030,", PlayerPrefs.GetString("user"));
 			Assert.Equal("3,030", Text("UI/PanelBuyCoins/Coins"));
 			Assert.Equal("+ 3000", Text("UI/PanelDial/LabelNextSprite"));
-			Assert.Contains("3000", Text("UI/PanelDial/Label2"));
+			Assert.Equal("You bought 3000 coins!", Text("UI/PanelDial/Label2"));
 			Assert.Empty(errors);
 		}
 
@@ -106,8 +106,8 @@ namespace Game.Tests
 			Assert.Equal(7, AndroidPlugin.Alerts.scheduled.Count);
 			AndroidPlugin.Alerts.Alert fifth = AndroidPlugin.Alerts.scheduled[4];
 			Assert.Equal("Notif/21j", fifth.tag);
-			Assert.Equal("Shuffle Words", fifth.title);
-			Assert.Equal(BaseTextManager.GetText("res_notif_1").Replace("%1s", "Shuffle Words"), fifth.message);
+			Assert.Equal("SHUFFLE", fifth.title);
+			Assert.Equal(BaseTextManager.GetText("res_notif_1").Replace("%1s", "SHUFFLE"), fifth.message);
 			Assert.DoesNotContain("%1s", fifth.message);
 			long inMillis = fifth.timeMillis - AndroidPlugin.Alerts.currentTimeMillis();
 			Assert.InRange(inMillis, 21L * 82800000 - 60000, 21L * 82800000);

@@ -48,6 +48,19 @@ namespace Game.Tests
 			driver.Click("UI/PanelLevel/Grid/0");
 			Assert.Equal(string.Concat(ManagerPref.Instance.currentPack.levels[0].words[2]), string.Concat(Row(2).listLetters));
 			Assert.Empty(errors);
+
+			// Each system language's texts: every English key, with its placeholders.
+			string[] en = File.ReadAllLines("Assets/Resources/Languages/string-en.txt");
+			foreach (string code in "cs da de el es fi fr hr hu id it iw ja ko lt nl pl ptbr ro ru sk sv tr zhcn".Split(' '))
+			{
+				Assert.True(BaseTextManager.LoadLanguage("string-" + code), code);
+				for (int i = 0; i < en.Length; i += 3)
+				{
+					string key = en[i].Split('"')[1], text = BaseTextManager.GetText(key);
+					Assert.NotEqual(key, text);
+					Assert.Equal(en[i + 1].Split('%').Length, text.Split('%').Length);
+				}
+			}
 		}
 
 		[Fact]
