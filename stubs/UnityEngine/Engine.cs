@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 
-		/// <summary>Drops every object, coroutine and scene: a fresh engine, for tests.</summary>
+		/// <summary>Destroys every object as the engine does (OnDisable, OnDestroy) and drops coroutines and scenes: a fresh engine, for tests.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in Live())
