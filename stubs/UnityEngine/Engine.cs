@@ -177,8 +177,11 @@ namespace UnityEngine
 					DestroyObject(c.gameObject);
 					return;
 				}
-				if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null);
-				if (c is MonoBehaviour destroyedScript && destroyedScript.awoken) Invoke(destroyedScript, "OnDestroy", null);
+				if (c is MonoBehaviour mb && mb.awoken)
+				{
+					if (mb.enabled && c.gameObject.activeInHierarchy) Invoke(mb, "OnDisable", null);
+					Invoke(mb, "OnDestroy", null);
+				}
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 				coroutines.RemoveAll(r => r.owner == c);

@@ -105,10 +105,10 @@ namespace Game.Tests
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>A player who came back just now: the intro's date is saved, so Play opens the menu.</summary>
-		protected static void Returning()
+		/// <summary>A player who came back hoursAway after the last start (just now by default): the intro's date is saved, so Play opens the menu.</summary>
+		protected static void Returning(double hoursAway = 0)
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-hoursAway).ToString(CultureInfo.InvariantCulture));
 			PlayerPrefs.Save();
 		}
 

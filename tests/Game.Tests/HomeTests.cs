@@ -61,7 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void ANewMessageStopsTheTimerOfTheOneBefore()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString(CultureInfo.InvariantCulture));
+			Returning(12);
 			Start("Home");
 			driver.Click("UI/PanelMain/PlayGames");
 			driver.Wait(3f);
@@ -72,7 +72,7 @@ namespace Game.Tests
 		[Fact]
 		public void AReturningPlayerGetsCoinsForTheTimeAway()
 		{
-			PlayerPrefs.SetString("date", DateTime.Now.AddHours(-12).ToString(CultureInfo.InvariantCulture));
+			Returning(12);
 			User(30);
 			Start("Home");
 			Assert.Equal(80, Vars.coins);
