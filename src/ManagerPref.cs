@@ -568,7 +568,7 @@ public class ManagerPref : MonoBehaviour
         }
         else
         {
-            saveAllData();
+            savePrefUser();
         }
 		
 	}

@@ -64,9 +64,8 @@ public class mainScript : MonoBehaviour {
 			
 			GlobalVars.Instance.coins += (int)coins;			
 			
-			// Saves the coins and shows the reward pop-up only when at least one coin was earned.
+			// Shows the reward pop-up only when at least one coin was earned.
 			if(coins>0.0f){
-				ManagerPref.Instance.savePrefUser();
 				ManagerHome.Instance.PanelDial.GetComponent<dialScript>().coins((int)coins);
 				ManagerHome.Instance.showPanelDial();			
 			}

@@ -73,6 +73,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheCoinsOfTheTimeAwayDoNotHideAnotherDevicesProgress()
+		{
+			Returning();
+			User(1000);
+			Start("Home");
+			Progress("Easy", 2, 0);
+			driver.Click("UI/PanelMain/Shop");
+			driver.Click("UI/PanelShop/BuyAll");
+
+			Quit(true);
+			Returning(12);
+			Start("Home");
+			Assert.Equal(2, PlayerPrefs.GetInt("max_pack|en|Easy"));
+			Assert.Equal(880, Vars.coins);
+		}
+
+		[Fact]
 		public void ThePlayGamesDialogSignsOutAndInAfterAGame()
 		{
 			Start("Home");
