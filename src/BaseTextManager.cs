@@ -190,8 +190,9 @@ public class BaseTextManager : MonoBehaviour
 					id = line.Substring(7, line.Length - 8);
 				} 
 				else if (line.StartsWith("msgstr \"")) {
-					// A quote at the end closes the string unless it is escaped as \".
-					if (line.EndsWith("\"") && !line.EndsWith("\\\"")) {
+					// A quote at the end closes the string unless it is escaped as \" or is the
+					// opening quote itself.
+					if (line.Length > 8 && line.EndsWith("\"") && !line.EndsWith("\\\"")) {
 						translation = line.Substring(8, line.Length - 9);
 						multilineString = false;
 					} else {

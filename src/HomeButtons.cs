@@ -166,7 +166,7 @@ public class HomeButtons : MonoBehaviour {
 			break;
 		case GlobalEnums.enumGameButtonType.BtnTicketYes:
 			if(!string.IsNullOrEmpty(ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text)){
-				StartCoroutine(getCoupon(ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text));
+				StartCoroutine("getCoupon", ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text);
 			}
 			break;
 		case GlobalEnums.enumGameButtonType.BtnTicketNo:
@@ -190,7 +190,9 @@ public class HomeButtons : MonoBehaviour {
 			aaa += Time.deltaTime;
 			if (aaa >= 3f) {
 				aaa = -1f;
-				StartCoroutine(getCoupon(ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text));
+				// The retry takes the place of the request still pending, so one coupon is credited once.
+				StopCoroutine("getCoupon");
+				StartCoroutine("getCoupon", ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text);
 			}
 		}
 	}
@@ -229,6 +231,7 @@ public class HomeButtons : MonoBehaviour {
 				ManagerHome.Instance.PanelDial.GetComponent<dialScript>().show(true);
 			}
 		}
+		www.Dispose();
 	}
 
 }

@@ -216,8 +216,8 @@ public class ManagerHome : MonoBehaviour {
 				PluginScript.Instance.track("Menu/Quit");
 				break;
 		}
-		// Dial and Language are overlays, so they leave currentPanel alone and Back keeps
-		// returning to the screen underneath.
+		// Dial and Language are overlays, so they leave currentPanel alone here; the language panel
+		// sets it itself while shown, so Back closes it and returns to the screen underneath.
 		if(rootUI != GlobalEnums.enumGameUIRoot.Dial && rootUI != GlobalEnums.enumGameUIRoot.Language) currentPanel = rootUI;
 	}
 		

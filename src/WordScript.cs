@@ -312,13 +312,13 @@ public class WordScript : MonoBehaviour
         bool change = true;
         for (int i = 0; i < btns.Count; i++)
         {
-            // If every tile already spells the word, it shuffles again. A word whose letters are
-            // all the same keeps recursing.
+            // If every tile already spells the word, it shuffles again, unless its letters are
+            // all the same, as in a word of one letter, which no shuffle changes.
             if (btns[i].GetComponent<ButtonScript>().name != listLetters[i])
                 change = false;
         }
 
-        if (change)
+        if (change && listLetters.Exists(l => l != listLetters[0]))
         {
             mixMe();
         }

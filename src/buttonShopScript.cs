@@ -120,11 +120,11 @@ public class buttonShopScript : MonoBehaviour {
 				}else{
 					GlobalVars.Instance.coins -= GlobalVars.Instance.randomHintPrice;
 					GlobalVars.Instance.coinsUsed++;
-					int tempInt1 = 0;
-					int tempInt2 = 0;
-					// tempInt1 starts at 0 and the loop repeats while the draw equals the last
-					// one, so the first pick is never kind 0 and the second always differs from
-					// the first: hint_all is granted only as the second pick.
+					int tempInt1 = -1;
+					int tempInt2 = -1;
+					// Both start at -1, so the first pick is drawn from all four kinds; the loop
+					// repeats while the draw equals the last one, so the second always differs
+					// from the first.
 					for(int i = 0; i < 2; i++){
 						for(; tempInt2 == tempInt1;){
 							tempInt2 = Random.Range(0, 4);

@@ -277,8 +277,9 @@ public class dialScript : MonoBehaviour {
 
 		if(active){
 
-			// Saves the panel that was open before, so hiding can bring it back.
-			lastPanel = ManagerGame.Instance.currentPanel;
+			// Saves the panel that was open before, so hiding can bring it back; a message shown over
+			// another keeps the panel saved by the first.
+			if(!isShow) lastPanel = ManagerGame.Instance.currentPanel;
 			ManagerGame.Instance.currentPanel = GlobalEnums.enumGameUIRoot.Dial; 
 			TweenPosition.Begin(this.gameObject,1.0f,this.gameObject.transform.localPosition);
 			tp.from = this.transform.localPosition;

@@ -7,6 +7,8 @@ using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -227,14 +229,17 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Real HTTP, done when constructed. WWW_BASE, when set, takes the place of the URL's scheme, host and port.
-	/// No automatic decompression; response header names upper-cased as the engine gives them.
+	/// Real HTTP, started when constructed and run beside the frames; each look at isDone gives a pending request one
+	/// frame of real time, as a frame takes on a device. WWW_BASE, when set, takes the place of the URL's scheme, host
+	/// and port. No automatic decompression; response header names upper-cased as the engine gives them.
 	/// </summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient(new HttpClientHandler { AutomaticDecompression = DecompressionMethods.None }) { Timeout = TimeSpan.FromSeconds(10) };
+		readonly Task sending;
+		readonly CancellationTokenSource abort = new CancellationTokenSource();
 
-		public bool isDone { get; private set; }
+		public bool isDone { get { return sending.Wait(TimeSpan.FromSeconds(Time.deltaTime)); } }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; } = new byte[0];
 		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
@@ -244,9 +249,15 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
+			string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE");
+			sending = Task.Run(() => Send(url, baseUrl, postData, headers));
+		}
+
+		void Send(string url, string baseUrl, byte[] postData, Dictionary<string, string> headers)
+		{
 			try
 			{
-				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url));
+				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url, baseUrl));
 				if (postData != null)
 				{
 					request.Content = new ByteArrayContent(postData);
@@ -259,7 +270,7 @@ namespace UnityEngine
 							request.Content.Headers.Remove(h.Key);
 							request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 						}
-				using (HttpResponseMessage response = client.Send(request))
+				using (HttpResponseMessage response = client.Send(request, abort.Token))
 				{
 					bytes = response.Content.ReadAsByteArrayAsync().Result;
 					foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
@@ -271,12 +282,13 @@ namespace UnityEngine
 			{
 				error = (e.InnerException ?? e).Message;
 			}
-			isDone = true;
 		}
 
-		static string Route(string url)
+		/// <summary>Cancels the request if it is still pending.</summary>
+		public void Dispose() { abort.Cancel(); }
+
+		static string Route(string url, string baseUrl)
 		{
-			string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE");
 			if (string.IsNullOrEmpty(baseUrl)) return url;
 			return baseUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
 		}

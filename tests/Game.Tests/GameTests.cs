@@ -46,6 +46,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWordOfOneLetterIsShownInPlaceAndTheLevelStillEnds()
+		{
+			Returning();
+			Start("Home");
+			driver.Click("UI/PanelMain/Play");
+			driver.Click("UI/PanelMenu/Challenge");
+			driver.Click("UI/PanelChallenge/Easy");
+			driver.Click("UI/PanelChallengeEasy/Pack1");
+			ManagerPref.Instance.currentPack.levels[0].words[0] = new[] { "a" };
+			driver.Click("UI/PanelLevel/Grid/0");
+			Assert.Equal("a", Row(0).btns[0].name);
+			SolveLevel();
+			Assert.Equal(P.GoodJob, Panel);
+		}
+
+		[Fact]
 		public void ThePacksLastLevelOpensTheNextPack()
 		{
 			Progress("Easy", 1, 3);
@@ -235,6 +251,11 @@ namespace Game.Tests
 			Assert.Equal(P.Shop, Panel);
 			driver.Click("UI/PanelShop/BuyLetters");
 			Assert.Equal(2, Vars.hint_letters);
+			// Refused twice in a row: closing the second message comes back to the shop.
+			driver.Click("UI/PanelShop/BuyLetters");
+			driver.Click("UI/PanelShop/BuyLetters");
+			driver.Click("UI/PanelDial/Close");
+			Assert.Equal(P.Shop, Panel);
 			driver.Click("UI/PanelShop/Back");
 			Assert.Equal(P.Game, Panel);
 			Assert.Equal("2", Text("UI/PanelGame/HintBar/HintLetters/Count"));

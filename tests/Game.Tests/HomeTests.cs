@@ -135,6 +135,10 @@ namespace Game.Tests
 		{
 			Returning();
 			Start("Home");
+			driver.Click("UI/PanelBackground/Language");
+			driver.Key("Escape");
+			Assert.False(Get<LanguageScript>("UI/PanelLangue").isShow);
+			Assert.Equal(P.Main, Panel);
 			driver.Key("Escape");
 			Assert.Equal(P.Quit, Panel);
 			driver.Click("UI/PanelQuit/QuitNo");

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -68,6 +70,32 @@ namespace Game.Tests
 			EnterCoupon("NOPE");
 			Assert.Equal(30, Vars.coins);
 			Assert.Equal("Error. Try again please", Text("UI/PanelDial/Label2"));
+		}
+
+		[Fact]
+		public void ACouponAnsweredOnlyAfterItsRetryIsCreditedOnce()
+		{
+			Returning();
+			User(30);
+			Start("Home");
+			// A coupon server that holds the first request until the retry comes, then answers both.
+			TcpListener slow = new TcpListener(IPAddress.Loopback, 0);
+			slow.Start();
+			Environment.SetEnvironmentVariable("WWW_BASE", "http://127.0.0.1:" + ((IPEndPoint)slow.LocalEndpoint).Port);
+			new Thread(() =>
+			{
+				TcpClient[] requests = { slow.AcceptTcpClient(), slow.AcceptTcpClient() };
+				foreach (TcpClient request in requests)
+				{
+					request.GetStream().Read(new byte[4096], 0, 4096);
+					request.GetStream().Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 3\r\nConnection: close\r\n\r\n100"));
+					request.Close();
+				}
+			}) { IsBackground = true }.Start();
+			EnterCoupon("welcome");
+			driver.Wait(5f);
+			slow.Stop();
+			Assert.Equal(130, Vars.coins);
 		}
 
 		[Fact]
