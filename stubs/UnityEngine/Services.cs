@@ -250,10 +250,10 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE");
-			sending = Task.Run(() => Send(url, baseUrl, postData, headers));
+			sending = Send(url, baseUrl, postData, headers);
 		}
 
-		void Send(string url, string baseUrl, byte[] postData, Dictionary<string, string> headers)
+		async Task Send(string url, string baseUrl, byte[] postData, Dictionary<string, string> headers)
 		{
 			try
 			{
@@ -270,9 +270,9 @@ namespace UnityEngine
 							request.Content.Headers.Remove(h.Key);
 							request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 						}
-				using (HttpResponseMessage response = client.Send(request, abort.Token))
+				using (HttpResponseMessage response = await client.SendAsync(request, abort.Token).ConfigureAwait(false))
 				{
-					bytes = response.Content.ReadAsByteArrayAsync().Result;
+					bytes = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					foreach (var h in response.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					foreach (var h in response.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
