@@ -166,6 +166,8 @@ public class HomeButtons : MonoBehaviour {
 			break;
 		case GlobalEnums.enumGameButtonType.BtnTicketYes:
 			if(!string.IsNullOrEmpty(ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text)){
+				// A new request takes the place of one still pending, so one coupon is credited once.
+				StopCoroutine("getCoupon");
 				StartCoroutine("getCoupon", ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text);
 			}
 			break;
@@ -190,7 +192,7 @@ public class HomeButtons : MonoBehaviour {
 			aaa += Time.deltaTime;
 			if (aaa >= 3f) {
 				aaa = -1f;
-				// The retry takes the place of the request still pending, so one coupon is credited once.
+				// The retry takes the place of the request still pending.
 				StopCoroutine("getCoupon");
 				StartCoroutine("getCoupon", ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text);
 			}

@@ -72,13 +72,15 @@ namespace Game.Tests
 			Assert.Equal("Error. Try again please", Text("UI/PanelDial/Label2"));
 		}
 
-		[Fact]
-		public void ACouponAnsweredOnlyAfterItsRetryIsCreditedOnce()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ACouponAnsweredOnlyAfterASecondRequestIsCreditedOnce(bool pressedTwice)
 		{
 			Returning();
 			User(30);
 			Start("Home");
-			// A coupon server that holds the first request until the retry comes, then answers both.
+			// A coupon server that holds the first request until the retry or a second press sends another, then answers both.
 			TcpListener slow = new TcpListener(IPAddress.Loopback, 0);
 			slow.Start();
 			Environment.SetEnvironmentVariable("WWW_BASE", "http://127.0.0.1:" + ((IPEndPoint)slow.LocalEndpoint).Port);
@@ -93,6 +95,7 @@ namespace Game.Tests
 				}
 			}) { IsBackground = true }.Start();
 			EnterCoupon("welcome");
+			if (pressedTwice) driver.Click("UI/PanelTicket/BtnTicketYes");
 			driver.Wait(5f);
 			slow.Stop();
 			Assert.Equal(130, Vars.coins);
