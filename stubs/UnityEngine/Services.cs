@@ -249,15 +249,14 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE");
-			sending = Send(url, baseUrl, postData, headers);
+			sending = Send(url, postData, headers);
 		}
 
-		async Task Send(string url, string baseUrl, byte[] postData, Dictionary<string, string> headers)
+		async Task Send(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			try
 			{
-				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url, baseUrl));
+				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, Route(url));
 				if (postData != null)
 				{
 					request.Content = new ByteArrayContent(postData);
@@ -287,8 +286,9 @@ namespace UnityEngine
 		/// <summary>Cancels the request if it is still pending.</summary>
 		public void Dispose() { abort.Cancel(); }
 
-		static string Route(string url, string baseUrl)
+		static string Route(string url)
 		{
+			string baseUrl = Environment.GetEnvironmentVariable("WWW_BASE");
 			if (string.IsNullOrEmpty(baseUrl)) return url;
 			return baseUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
 		}

@@ -8,8 +8,8 @@ namespace Game.Tests
 	{
 		P Panel { get { return ManagerGame.Instance.currentPanel; } }
 
-		/// <summary>Home, then through the menus to a level of the easy challenge.</summary>
-		void OpenLevel(int pack, int level)
+		/// <summary>Home, then through the menus to a pack's level grid of the easy challenge.</summary>
+		void OpenPack(int pack)
 		{
 			Returning();
 			Start("Home");
@@ -17,6 +17,11 @@ namespace Game.Tests
 			driver.Click("UI/PanelMenu/Challenge");
 			driver.Click("UI/PanelChallenge/Easy");
 			driver.Click("UI/PanelChallengeEasy/Pack" + pack);
+		}
+
+		void OpenLevel(int pack, int level)
+		{
+			OpenPack(pack);
 			driver.Click("UI/PanelLevel/Grid/" + level);
 		}
 
@@ -48,12 +53,7 @@ namespace Game.Tests
 		[Fact]
 		public void AWordOfOneLetterIsShownInPlaceAndTheLevelStillEnds()
 		{
-			Returning();
-			Start("Home");
-			driver.Click("UI/PanelMain/Play");
-			driver.Click("UI/PanelMenu/Challenge");
-			driver.Click("UI/PanelChallenge/Easy");
-			driver.Click("UI/PanelChallengeEasy/Pack1");
+			OpenPack(1);
 			ManagerPref.Instance.currentPack.levels[0].words[0] = new[] { "a" };
 			driver.Click("UI/PanelLevel/Grid/0");
 			Assert.Equal("a", Row(0).btns[0].name);
