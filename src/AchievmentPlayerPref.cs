@@ -7,7 +7,7 @@ using Metrics;
 public class AchievmentPlayerPref : MonoBehaviour {
 
 	public bool debug = false;
-	static AchievmentPlayerPref i;
+	static AchievmentPlayerPref instance;
 
 	public GameObject defaultObservable;
 
@@ -91,7 +91,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 	}
 	[System.Serializable]
-	public class A : ObservableRoot
+	public class ObservableInt : ObservableRoot
 	{
 		public ScriptFieldIntObservable preference;
 		public override int getval ()
@@ -100,7 +100,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 	}
 	[System.Serializable]
-	public class B : ObservableRoot
+	public class ObservableArrayInt : ObservableRoot
 	{
 		public ScriptFieldPlayerPreferenceArrayInt preference;
 		public int index;
@@ -118,7 +118,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 	}
 	[System.Serializable]
-	public class C : ObservableRoot
+	public class ObservableArray2DInt : ObservableRoot
 	{
 		public ScriptFieldPlayerPreferenceArray2DInt preference;
 		public int index1;
@@ -134,7 +134,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 	}
 	[System.Serializable]
-	public class D : ObservableRoot
+	public class ObservableBool : ObservableRoot
 	{
 		public ScriptFieldPlayerPreferenceBool preference;
 		public override int getval ()
@@ -146,22 +146,22 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 	}
 	
-	public List<A> observers;
-	public List<B> observersArrayInt;
-	public List<C> observersArray2DInt;
-	public List<D> observersBool;
+	public List<ObservableInt> observers;
+	public List<ObservableArrayInt> observersArrayInt;
+	public List<ObservableArray2DInt> observersArray2DInt;
+	public List<ObservableBool> observersBool;
 
 	public IEnumerable<ObservableRoot> observables(){
-		if(observers != null) foreach(A o in observers){
+		if(observers != null) foreach(ObservableInt o in observers){
 			yield return o;
 		}
-		if(observersArrayInt != null) foreach(B o in observersArrayInt){
+		if(observersArrayInt != null) foreach(ObservableArrayInt o in observersArrayInt){
 			yield return o;
 		}
-		if(observersArray2DInt != null) foreach(C o in observersArray2DInt){
+		if(observersArray2DInt != null) foreach(ObservableArray2DInt o in observersArray2DInt){
 			yield return o;
 		}
-		if(observersBool != null) foreach(D o in observersBool){
+		if(observersBool != null) foreach(ObservableBool o in observersBool){
 			yield return o;
 		}
 	}
@@ -172,9 +172,9 @@ public class AchievmentPlayerPref : MonoBehaviour {
 	public static AchievmentPlayerPref shared
 	{
 		get {
-			if(i == null)
-				i = FindObjectOfType<AchievmentPlayerPref>();
-			return i;
+			if(instance == null)
+				instance = FindObjectOfType<AchievmentPlayerPref>();
+			return instance;
 		}
 	}
 
@@ -183,7 +183,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 	{
 		if(Application.isPlaying)
 		{
-			if(i != null && i != this){
+			if(instance != null && instance != this){
 				Destroy(this);
 				Destroy(gameObject);
 				return;
@@ -192,7 +192,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
 			if(!transform.parent){
 				DontDestroyOnLoad(this);
 			}
-			i = this;
+			instance = this;
 		}
 	}
 	bool synchronised = false;
@@ -213,20 +213,20 @@ public class AchievmentPlayerPref : MonoBehaviour {
 		}
 		#endregion
 		// Only A observers are checked for a missing field; B, C and D assume theirs is set.
-		foreach(A a in observers){
+		foreach(ObservableInt a in observers){
 			if(a.preference.f == null){
 				Debug.Log ("achievment " + a.achievment + " has a bad configuration");
 				continue;
 			}
 			a.preference.f.addObserver(a.onchange);
 		}
-		foreach(B b in observersArrayInt){
+		foreach(ObservableArrayInt b in observersArrayInt){
 			b.preference.f.onchange += b.onchange;
 		}
-		foreach(C c in observersArray2DInt){
+		foreach(ObservableArray2DInt c in observersArray2DInt){
 			c.preference.f.onchange += c.onchange;
 		}
-		foreach(D d in observersBool){
+		foreach(ObservableBool d in observersBool){
 			d.preference.f.onchange += d.onchange;
 		}
 		if(Application.isPlaying){

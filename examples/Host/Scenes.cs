@@ -260,10 +260,10 @@ namespace Host
 			Add<AppOfTheDayU5>(Obj("App Of Day Manager", null));
 			Add<AchievmentPlayerPref>(Obj("Achievements", null), a =>
 			{
-				a.observers = new List<AchievmentPlayerPref.A> { new AchievmentPlayerPref.A { achievment = "ach_coins_1000", maximum = 1000, preference = new ScriptFieldIntObservable() } };
-				a.observersArrayInt = new List<AchievmentPlayerPref.B> { new AchievmentPlayerPref.B { achievment = "ach_levels", incremental = true, maximum = 10, preference = new ScriptFieldPlayerPreferenceArrayInt("levels_done"), index = 0 } };
-				a.observersArray2DInt = new List<AchievmentPlayerPref.C>();
-				a.observersBool = new List<AchievmentPlayerPref.D> { new AchievmentPlayerPref.D { achievment = "ach_shared", preference = new ScriptFieldPlayerPreferenceBool("shared") } };
+				a.observers = new List<AchievmentPlayerPref.ObservableInt> { new AchievmentPlayerPref.ObservableInt { achievment = "ach_coins_1000", maximum = 1000, preference = new ScriptFieldIntObservable() } };
+				a.observersArrayInt = new List<AchievmentPlayerPref.ObservableArrayInt> { new AchievmentPlayerPref.ObservableArrayInt { achievment = "ach_levels", incremental = true, maximum = 10, preference = new ScriptFieldPlayerPreferenceArrayInt("levels_done"), index = 0 } };
+				a.observersArray2DInt = new List<AchievmentPlayerPref.ObservableArray2DInt>();
+				a.observersBool = new List<AchievmentPlayerPref.ObservableBool> { new AchievmentPlayerPref.ObservableBool { achievment = "ach_shared", preference = new ScriptFieldPlayerPreferenceBool("shared") } };
 			});
 			// The game services' console defines the incremental one.
 			PluginScript.Instance.setAchievementMaximum("ach_levels", 10);
