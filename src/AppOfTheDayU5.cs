@@ -13,12 +13,12 @@ public class AppOfTheDayU5 : MonoBehaviour {
 		public int Weight;
 		public int WeightStart;
 		public int WeightEnd;
-		public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weigth) {
+		public AppOfTheDayItem(string icon, string packageName, string appName, string appStoreID, int weight) {
 			Icon = icon;
 			PackageName = packageName;
 			AppName = appName;
 			AppStoreID = appStoreID;
-			Weight = weigth;
+			Weight = weight;
 		}
 	}
 

@@ -6,7 +6,7 @@ public class ButtonLanguageScript : MonoBehaviour
 	public UISprite fleche;
 
 	private UIPanel panelLangue;
-    private bool tmp;
+    private bool panelShown;
     //list language linear
 	private string[] langs;
 	
@@ -26,20 +26,20 @@ public class ButtonLanguageScript : MonoBehaviour
 	{
 		this.label.text = convert(GlobalVars.Instance.selectedLanguage);
 
-        if (tmp != panelLangue.GetComponent<LanguageScript>().isShow)
+        if (panelShown != panelLangue.GetComponent<LanguageScript>().isShow)
         {
             fleche.GetComponent<TweenRotation>().Toggle();
-            tmp = panelLangue.GetComponent<LanguageScript>().isShow;
+            panelShown = panelLangue.GetComponent<LanguageScript>().isShow;
         }
 	}
 
-    private string convert(GlobalEnums.enumLanguage langugage)
+    private string convert(GlobalEnums.enumLanguage language)
 	{
 		string retour = "";
 		// Each language maps to a fixed slot in lang and a fixed font entry; reordering either
 		// list means changing these indexes. Languages not listed return an empty string and keep
 		// the current font.
-		switch(langugage)
+		switch(language)
 		{
             case GlobalEnums.enumLanguage.da:
 				retour = this.langs[0];

@@ -14,16 +14,16 @@ public static class CloudUtils
 	/// Writes 4 bytes in native byte order and returns the next free index.
 	/// </summary>
 	public static int FillInt (int val,byte[] data,int index){
-		byte[] cc = BitConverter.GetBytes(val);
-		foreach (byte b in cc) {
+		byte[] bytes = BitConverter.GetBytes(val);
+		foreach (byte b in bytes) {
 			data[index++] = b;
 		}
 		return index;
 	}
 
 	public static int FillLong (long val,byte[] data,int index){
-		byte[] cc = BitConverter.GetBytes(val);
-		foreach (byte b in cc) {
+		byte[] bytes = BitConverter.GetBytes(val);
+		foreach (byte b in bytes) {
 			data[index++] = b;
 		}
 		return index;
@@ -99,37 +99,37 @@ public static class CloudUtils
 	
 	public static void SetData(bool zipCompression, byte[] value, bool debug,Action<byte[] , Dictionary<string,int> , Dictionary<string,int>> sync)
 	{
-		byte[] decryptedValue = unzip (zipCompression,value);
-		if(debug)Debug.Log ("deserialisation : len = " + decryptedValue.Length);
+		byte[] unzippedValue = unzip (zipCompression,value);
+		if(debug)Debug.Log ("deserialisation : len = " + unzippedValue.Length);
 		Dictionary<string,int> strInt = new Dictionary<string, int>();
 		Dictionary<string,int> strLen = new Dictionary<string, int>();
 		int index = 0;
 		// Each entry is read as key length, key bytes, value length; offsets are recorded and the
 		// value is skipped. A zero key length or an out-of-range length stops the parse.
-		while(index <= decryptedValue.Length - 4){
-			int len = BitConverter.ToInt32(decryptedValue,index);
+		while(index <= unzippedValue.Length - 4){
+			int len = BitConverter.ToInt32(unzippedValue,index);
 			if(debug)Debug.Log ("len="+len);
 			if(len == 0)break;
 			index+=4;
-			if(len < 0 || len > decryptedValue.Length - index)break;
+			if(len < 0 || len > unzippedValue.Length - index)break;
 			char[] val = new char[len];
 			for(int i = 0 ; i < len ; i++){
-				val[i] = (char)decryptedValue[i+index];
+				val[i] = (char)unzippedValue[i+index];
 			}
 			string key = new string(val,0,len);
 			
 			index += len;
-			if(index > decryptedValue.Length - 4)break;
-			int iVal = BitConverter.ToInt32(decryptedValue,index);
+			if(index > unzippedValue.Length - 4)break;
+			int iVal = BitConverter.ToInt32(unzippedValue,index);
 			if(debug)Debug.Log ("key = "+key + " len="+iVal);
 			index+=4;
-			if(iVal < 0 || iVal > decryptedValue.Length - index)break;
+			if(iVal < 0 || iVal > unzippedValue.Length - index)break;
 			// A duplicate key makes Add throw.
 			strInt.Add (key,index);
 			strLen.Add (key,iVal);
 			index += iVal;
 		}
-		sync(decryptedValue,strInt,strLen);
+		sync(unzippedValue,strInt,strLen);
 	}
 
 }

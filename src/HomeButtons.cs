@@ -7,8 +7,8 @@ public class HomeButtons : MonoBehaviour {
 	public static string debug_server = "https://coupon-debug.example/shop_backup";
 	public static string prod_server = "https://coupon.example/shop_backup";
 	public static string uri_server = debug_coupon ? debug_server : prod_server;
-	private bool requetFinished = false;
-	private float aaa = -1f;
+	private bool requestFinished = false;
+	private float requestTime = -1f;
 	private void OnClick () {
 		if (ManagerHome.Instance.panelMoving) {
 			return;
@@ -188,10 +188,10 @@ public class HomeButtons : MonoBehaviour {
 	}
 
 	void Update () {
-		if (aaa >= 0f && !requetFinished) {
-			aaa += Time.deltaTime;
-			if (aaa >= 3f) {
-				aaa = -1f;
+		if (requestTime >= 0f && !requestFinished) {
+			requestTime += Time.deltaTime;
+			if (requestTime >= 3f) {
+				requestTime = -1f;
 				// The retry takes the place of the request still pending.
 				StopCoroutine("getCoupon");
 				StartCoroutine("getCoupon", ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().IDenter.text);
@@ -202,10 +202,10 @@ public class HomeButtons : MonoBehaviour {
 	IEnumerator getCoupon(string val){
 		string url = uri_server + "?" + WWW.EscapeURL(val) + "com.example.game.ios.Shuffle";
 		WWW www = new WWW(url);
-		aaa = 0f;
-		requetFinished = false;
+		requestTime = 0f;
+		requestFinished = false;
 		yield return www;
-		requetFinished = true;
+		requestFinished = true;
 		if(!www.isDone || !string.IsNullOrEmpty(www.error)){
 			ManagerHome.Instance.PanelTicket.GetComponent<ticketScript>().show();
 			ManagerHome.Instance.PanelDial.GetComponent<dialScript>().error();

@@ -22,12 +22,12 @@ public class IOSLocalNotif : MonoBehaviour {
 	public void createNotifs(){
 		
 		
-		string hello=BaseTextManager.GetText("app_name");
+		string appName=BaseTextManager.GetText("app_name");
 		string[] notif={
-			BaseTextManager.GetText("res_notif_1").Replace("%1s",hello),
-			BaseTextManager.GetText("res_notif_2").Replace("%1s",hello),
-			BaseTextManager.GetText("res_notif_3").Replace("%1s",hello),
-			BaseTextManager.GetText("res_notif_4").Replace("%1s",hello)
+			BaseTextManager.GetText("res_notif_1").Replace("%1s",appName),
+			BaseTextManager.GetText("res_notif_2").Replace("%1s",appName),
+			BaseTextManager.GetText("res_notif_3").Replace("%1s",appName),
+			BaseTextManager.GetText("res_notif_4").Replace("%1s",appName)
 			
 		}; 
 		// Clears earlier alerts so repeated calls do not stack duplicates.
@@ -39,7 +39,7 @@ public class IOSLocalNotif : MonoBehaviour {
 			int day=days[i];
 			string mesg=notif[i%notif.Length];
 			// Each "day" is 82800000 ms (23 hours), so day 7 fires 161 hours from now.
-			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis()+((long)day)*82800000,hello, mesg, "Notif/"+day+"j");
+			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis()+((long)day)*82800000,appName, mesg, "Notif/"+day+"j");
 			
 		}	
 		

@@ -12,14 +12,14 @@ public class LevelNfo{
 	
 	private List<string[]> _words;
 
-	public LevelNfo(int __packNum, int __levelNum, List<string[]> __words){
-		_packNum = __packNum;
-		_levelNum = __levelNum;
-		_words = __words;
+	public LevelNfo(int packNum, int levelNum, List<string[]> words){
+		_packNum = packNum;
+		_levelNum = levelNum;
+		_words = words;
 		_coins = 0;
 
 		// Only level 0 starts unlocked; every later level starts locked whatever its pack.
-		if(__levelNum > 0) _unlocked = false;
+		if(levelNum > 0) _unlocked = false;
 		else _unlocked = true;
 	}
 

@@ -27,10 +27,10 @@ public class Pack {
 	/// Only pack 1 or lower starts unlocked; the pack number and difficulty are not stored, so
 	/// packNum and difficulty keep their defaults until set.
 	/// </summary>
-	public Pack(int __packNum, GlobalEnums.enumDifficulty __difficulty){
+	public Pack(int packNum, GlobalEnums.enumDifficulty difficulty){
 		levels = new List<LevelNfo>();
 		_currentLevel = 0;
-		if(__packNum > 1) _unlocked = false;
+		if(packNum > 1) _unlocked = false;
 		else _unlocked = true;
 	}
 

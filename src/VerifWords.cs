@@ -19,8 +19,8 @@ public class VerifWords {
 		for(int i=0;i<files.Length;i++) {
 			if (files[i] != null) {
 				// Splits on either separator, so the last part is the file name on every system.
-				string[] arrTmp = files[i].Split("\\/".ToCharArray ());
-				string name = arrTmp[arrTmp.Length-1];
+				string[] parts = files[i].Split("\\/".ToCharArray ());
+				string name = parts[parts.Length-1];
 				// Names ending in 'a' are skipped; inc shifts later names down so no gap is left.
 				if (name[name.Length-1] != 'a') {
 					nameFile[i-inc] = name.Split(".".ToCharArray())[0].ToString();
@@ -77,17 +77,17 @@ public class VerifWords {
 		{
 			if(nameFile[i] == null || nameFile[i].ToString().Trim() == string.Empty) continue;
 			
-			string str1 = WorkAround.IO.File.ReadAllText("Assets/Resources/levels/" + nameFile[i] + ".txt");
+			string text = WorkAround.IO.File.ReadAllText("Assets/Resources/levels/" + nameFile[i] + ".txt");
 			// Substring(0,2) throws on a one-character name.
 			if(nameFile[i].Substring(0,2)=="el") {
 				Debug.Log ("formD : " + nameFile[i]);
-				str1 = str1.Normalize(NormalizationForm.FormD);
+				text = text.Normalize(NormalizationForm.FormD);
 
 			} else {
-				str1 = str1.Normalize(NormalizationForm.FormC);
+				text = text.Normalize(NormalizationForm.FormC);
 				Debug.Log ("formC : " + nameFile[i]);
 			}
-			WorkAround.IO.File.WriteAllText("Assets/Resources/NewLevels/" + nameFile[i] + ".txt", str1);
+			WorkAround.IO.File.WriteAllText("Assets/Resources/NewLevels/" + nameFile[i] + ".txt", text);
 		}
 	}
 }

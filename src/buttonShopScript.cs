@@ -120,30 +120,30 @@ public class buttonShopScript : MonoBehaviour {
 				}else{
 					GlobalVars.Instance.coins -= GlobalVars.Instance.randomHintPrice;
 					GlobalVars.Instance.coinsUsed++;
-					int tempInt1 = -1;
-					int tempInt2 = -1;
+					int lastKind = -1;
+					int kind = -1;
 					// Both start at -1, so the first pick is drawn from all four kinds; the loop
 					// repeats while the draw equals the last one, so the second always differs
 					// from the first.
 					for(int i = 0; i < 2; i++){
-						for(; tempInt2 == tempInt1;){
-							tempInt2 = Random.Range(0, 4);
+						while(kind == lastKind){
+							kind = Random.Range(0, 4);
 						}
-						tempInt1 = tempInt2;
+						lastKind = kind;
 			
-						if(tempInt2 == 0){
+						if(kind == 0){
 							GlobalVars.Instance.hint_all++;
 							parent.animation(parent.SpriteAll);
 						}
-						else if(tempInt2 == 1){
+						else if(kind == 1){
 							GlobalVars.Instance.hint_word++;
 							parent.animation(parent.SpriteWord);
 						}
-						else if(tempInt2 == 2){
+						else if(kind == 2){
 							GlobalVars.Instance.hint_letters++;
 							parent.animation(parent.SpriteLetters);
 						}
-						else if(tempInt2 == 3){
+						else if(kind == 3){
 							GlobalVars.Instance.hint_first_letter++;
 							parent.animation(parent.SpriteFirstLetter);
 						}

@@ -10,7 +10,6 @@ public class goodJobScript : MonoBehaviour
 	public GameObject money;
 	public UILabel labelMoney;
 
-	private GameObject spawner;
 	private List<GameObject> listMoney;
 	
 	private  bool initPf = true;
@@ -41,10 +40,10 @@ public class goodJobScript : MonoBehaviour
 			this.listMoney = new List<GameObject>(); 
 			for (int i = 0; i < 40; i++)
 			{
-				this.spawner = Spawner.Instantiate(this.money, new Vector3(-295,300,0), Quaternion.Euler(new Vector3(0,0,0)));
-				this.spawner.transform.parent = transform;
-				this.spawner.transform.localScale = new Vector3(1,1,1);
-				this.listMoney.Add(this.spawner);
+				GameObject coin = Spawner.Instantiate(this.money, new Vector3(-295,300,0), Quaternion.Euler(new Vector3(0,0,0)));
+				coin.transform.parent = transform;
+				coin.transform.localScale = new Vector3(1,1,1);
+				this.listMoney.Add(coin);
 			}
 			this.initPf = false;
 		}
@@ -60,8 +59,8 @@ public class goodJobScript : MonoBehaviour
             {
                 this.words.text = BaseTextManager.GetText("res_words") + " : " + ManagerGame.Instance.nbWordsFound;
                 // Shown time is 120 plus 10 per word found. Example: 6 words gives 180.
-                int time = 120 + ManagerGame.Instance.nbWordsFound * 10;
-                this.time.text = BaseTextManager.GetText("res_time") + " : " + ManagerGame.Instance.afficheTimer(time);
+                int seconds = 120 + ManagerGame.Instance.nbWordsFound * 10;
+                this.time.text = BaseTextManager.GetText("res_time") + " : " + ManagerGame.Instance.afficheTimer(seconds);
             }
             else if (ManagerGame.Instance.gameMode == GlobalEnums.enumGame.Challenge)
             {
