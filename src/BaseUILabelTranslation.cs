@@ -17,8 +17,7 @@ public class BaseUILabelTranslation : MonoBehaviour {
 			UILabel label = GetComponent<UILabel>();
 			
 			if(label!=null){
-				string temp = label.text;
-				label.text= BaseTextManager.GetText(temp);
+				label.text= BaseTextManager.GetText(label.text);
 			}
 			
 			// Upper-casing happens after translation, so keys stay case-sensitive.

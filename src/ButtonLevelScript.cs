@@ -27,17 +27,17 @@ public class ButtonLevelScript : MonoBehaviour
 
     public void setLabel(string txt)
     {
-        this.label.GetComponent<UILabel>().text = txt;
+        this.label.text = txt;
     }
 
     public void setBackground(string txt)
     {
-        this.background.GetComponent<UISprite>().spriteName = txt;
+        this.background.spriteName = txt;
     }
 
     public void setBackground(Color c)
     {
-        this.background.GetComponent<UISprite>().color = c;
+        this.background.color = c;
     }
 
     public void setUnlock(bool _unlock)

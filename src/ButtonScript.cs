@@ -167,8 +167,8 @@ public class ButtonScript : MonoBehaviour {
         
 		// Uses the first camera in the scene to turn the drag delta into a world position. Only x
 		// follows the finger.
-		Camera camera = (Camera)Camera.allCameras[0].GetComponent<Camera>();
-		Vector2 screenPos = (Vector2)camera.WorldToScreenPoint(transform.position);
+		Camera camera = Camera.allCameras[0];
+		Vector2 screenPos = camera.WorldToScreenPoint(transform.position);
 		screenPos = new Vector2 (screenPos.x + delta.x , screenPos.y + delta.y);
 		Vector3 pos = camera.ScreenToWorldPoint (screenPos);
 		transform.position = new Vector3 (pos.x,transform.position.y,transform.position.z);

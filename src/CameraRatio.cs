@@ -7,7 +7,7 @@ public class CameraRatio : MonoBehaviour {
 	void Start () {
 		// Fixes the camera aspect at 800:480 whatever the screen shape is. The background scale
 		// always works out to 800 x 480, because Screen.width * (800/Screen.width) cancels out.
-		GetComponent<Camera>().aspect = System.Convert.ToSingle(800.0f) / 480.0f ;;
+		GetComponent<Camera>().aspect = 800.0f / 480.0f;
 		backgroundTexture.transform.localScale = new Vector3(Screen.width * (800.0f/Screen.width),Screen.height*(480.0f/Screen.height),1);
 	}
 	

@@ -248,8 +248,7 @@ public class MagmaIntroScreen : MonoBehaviour
 				// Once retries run out, a stale cache of any age is used. With no cache, the list
 				// stays empty and jsonReady is never called.
 				if (File.Exists (Application.persistentDataPath + "/mmusiaprehomejsoncache")) {
-					string s  = null;
-					s = WorkAround.IO.File.ReadAllText (Application.persistentDataPath + "/mmusiaprehomejsoncache");
+					string s = WorkAround.IO.File.ReadAllText (Application.persistentDataPath + "/mmusiaprehomejsoncache");
 
 					if (s == null) {
 						s = www.text;

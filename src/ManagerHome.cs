@@ -300,7 +300,7 @@ public class ManagerHome : MonoBehaviour {
 		animTweenOut.enabled = true;
 
 		// When the main panel leaves, its AppOfDay_Texture child is hidden.
-		if(panel2.name == "PanelMain" && panel2.gameObject.transform.FindChild("AppOfDay_Texture") != false) panel2.gameObject.transform.FindChild("AppOfDay_Texture").gameObject.SetActive(false);
+		if(panel2.name == "PanelMain" && panel2.transform.FindChild("AppOfDay_Texture")) panel2.transform.FindChild("AppOfDay_Texture").gameObject.SetActive(false);
 	}
 	/// <summary>
 	/// Steps one screen back along the menu tree and sets currentPanel to match; screens with no

@@ -200,7 +200,7 @@ public class ManagerPref : MonoBehaviour
             if (levels[i].Trim() != string.Empty)
             {
                 List<string[]> levelStruct = new List<string[]>();
-                string[] levelLines = levels[i].ToString().Split("\n".ToCharArray());
+                string[] levelLines = levels[i].Split("\n".ToCharArray());
                 foreach (string line in levelLines)
                 {
                     if (line.Trim() != string.Empty)
@@ -392,7 +392,7 @@ public class ManagerPref : MonoBehaviour
         else
         {
             //la pourcentage est le niveau max unlock x100/levelAmountByPack
-            return Mathf.CeilToInt((float)max_levelUnlock * 100f / (float)levelAmountByPack);
+            return Mathf.CeilToInt(max_levelUnlock * 100f / levelAmountByPack);
         }
     }
 

@@ -52,12 +52,12 @@ public class SwitchTitle : MonoBehaviour {
 			title.mainTexture = logo_nl;
 			// Dutch and other languages hide the Dalrevan logo, though its scale is still
 			// recomputed below.
-			dalrevanLogo.GetComponent<UITexture>().enabled = false;
+			dalrevanLogo.enabled = false;
 			dalrevanLogo.gameObject.SetActive(false);
 			break;
 		default:
 			title.mainTexture = logo_en;	
-			dalrevanLogo.GetComponent<UITexture>().enabled = false;
+			dalrevanLogo.enabled = false;
 			dalrevanLogo.gameObject.SetActive(false);
 			break;
 		}

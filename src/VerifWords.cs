@@ -23,7 +23,7 @@ public class VerifWords {
 				string name = parts[parts.Length-1];
 				// Names ending in 'a' are skipped; inc shifts later names down so no gap is left.
 				if (name[name.Length-1] != 'a') {
-					nameFile[i-inc] = name.Split(".".ToCharArray())[0].ToString();
+					nameFile[i-inc] = name.Split(".".ToCharArray())[0];
 				} else {
 					inc++;
 				}
@@ -49,13 +49,13 @@ public class VerifWords {
 			string[] levels = content.Split("@".ToCharArray());
 			for(int i = 0 ; i<levels.Length ; i++)
 			{
-				string[] lines = levels[i].ToString().Split("\n".ToCharArray());
+				string[] lines = levels[i].Split("\n".ToCharArray());
 				for(int j=0; j<lines.Length; j++)
 				{
 					// A blank line ends the scan of the current level.
-					if(lines[j].ToString().Trim() == string.Empty)
+					if(lines[j].Trim() == string.Empty)
 					{break;}
-					string[] chaine = lines[j].ToString().Split("|".ToCharArray());
+					string[] chaine = lines[j].Split("|".ToCharArray());
 					if (chaine.Length <= 1 || chaine.Length > 10) {
 						Debug.Log(s);
 						Debug.Log(lines[j]);
@@ -75,7 +75,7 @@ public class VerifWords {
 		VerifWords.fileName ();
 		for (int i = 0; i<nameFile.Length; i++)
 		{
-			if(nameFile[i] == null || nameFile[i].ToString().Trim() == string.Empty) continue;
+			if(nameFile[i] == null || nameFile[i].Trim() == string.Empty) continue;
 			
 			string text = WorkAround.IO.File.ReadAllText("Assets/Resources/levels/" + nameFile[i] + ".txt");
 			// Substring(0,2) throws on a one-character name.

@@ -173,8 +173,8 @@ public class WordScript : MonoBehaviour
             g.GetComponent<ButtonScript>().wordParent = this;
             g.GetComponent<ButtonScript>().index = i;
             g.GetComponent<ButtonScript>().label.font = fontLetter;
-            g.GetComponent<ButtonScript>().label.text = "" + word[i].ToUpper();
-            g.name = "" + word[i];
+            g.GetComponent<ButtonScript>().label.text = word[i].ToUpper();
+            g.name = word[i];
             btns.Add(g);
             listLetters.Add(g.name);
         }

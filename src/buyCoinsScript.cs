@@ -52,8 +52,7 @@ public class buyCoinsScript : MonoBehaviour {
 	}
 	
 	public void BuyInApp(string identifier){
-		int i=0;
-		PluginScript.Instance.track("InApp/buy/"+i);
+		PluginScript.Instance.track("InApp/buy/0");
 		PluginScript.Instance.buyInApp(identifier);
 	}
 	

@@ -78,7 +78,7 @@ public class goodJobScript : MonoBehaviour
                 this.tombe(this.listMoney[i], i);
             }
 
-            this.labelMoney.text = "" + GlobalVars.coinsToString(this.coinsAffiche);
+            this.labelMoney.text = GlobalVars.coinsToString(this.coinsAffiche);
         }
 	}
 
@@ -103,7 +103,7 @@ public class goodJobScript : MonoBehaviour
         // Counting stops at the real balance, even if extra callbacks arrive.
         if (this.coinsAffiche <= GlobalVars.Instance.coins)
         {
-            this.labelMoney.text = "" + GlobalVars.coinsToString(this.coinsAffiche);
+            this.labelMoney.text = GlobalVars.coinsToString(this.coinsAffiche);
             SoundManager.Instance.play3DSound(SoundType.coin);
         }
 	}
@@ -137,7 +137,7 @@ public class goodJobScript : MonoBehaviour
             coinsAffiche = GlobalVars.Instance.coins - ManagerGame.Instance.coinsWin;
         }
 
-        this.labelMoney.text = "" + GlobalVars.coinsToString(this.coinsAffiche);
+        this.labelMoney.text = GlobalVars.coinsToString(this.coinsAffiche);
 
 
     }

@@ -37,7 +37,7 @@ public class shopScript : MonoBehaviour {
 	
 	public void Refresh(){
 		
-		labelCoins.text = string.Empty + GlobalVars.coinsToString(GlobalVars.Instance.coins);
+		labelCoins.text = GlobalVars.coinsToString(GlobalVars.Instance.coins);
 		labelAll.text = string.Empty + GlobalVars.Instance.hint_all;
 		labelWord.text = string.Empty + GlobalVars.Instance.hint_word;
 		labelLetters.text = string.Empty + GlobalVars.Instance.hint_letters;
