@@ -134,7 +134,7 @@ public class ManagerGame : MonoBehaviour {
 		for(int i = 0; i < words.Count; i++){
 			GameObject row = (GameObject)Instantiate(wordPrefab);
 			row.transform.parent = wordsRoot.transform;
-			row.transform.localScale = new Vector3(1, 1, 1);
+			row.transform.localScale = Vector3.one;
 			row.transform.localPosition = new Vector3(0, -i * rowHeight, 0);
 			WordScript ws = row.GetComponent<WordScript>();
 			rows.Add(ws);

@@ -474,7 +474,7 @@ public class ManagerPref : MonoBehaviour
     #region finished difficulty
     public void saveFinishedDifficulty( GlobalEnums.enumLanguage langue, GlobalEnums.enumDifficulty difficulty)
     {
-        save_max_level(langue, difficulty, 40);
+        save_max_level(langue, difficulty, levelAmountByPack);
         save_max_pack(langue, difficulty, 3);
     }
     #endregion

@@ -58,7 +58,7 @@ public class PanelLevelScript : MonoBehaviour {
 				go.transform.parent=grid.transform;	
 				go.GetComponent<ButtonLevelScript>().setLevelNum(i);
 				go.GetComponent<ButtonLevelScript>().setLabel(""+(i+1));
-				go.transform.localScale=new Vector3(1,1,1);
+				go.transform.localScale=Vector3.one;
 				// Ten buttons per row, 70 units apart: i=13 gives x=-105, y=-50.
 				int posx=(((i % 10))*70)-315;
 				int posy=((((i / 10) % 10))*-70)+20;
@@ -74,7 +74,7 @@ public class PanelLevelScript : MonoBehaviour {
 		// Every level of a pack below the highest unlocked pack is open.
 		if(maxPack>GlobalVars.Instance.selectedPack){
 			for(int i=0;i<grid.transform.childCount;i++){
-				grid.transform.GetChild(i).GetComponent<ButtonLevelScript>().setBackground(new Color(0,1,1));
+				grid.transform.GetChild(i).GetComponent<ButtonLevelScript>().setBackground(Color.cyan);
 				grid.transform.GetChild(i).GetComponent<ButtonLevelScript>().setUnlock(true);
 			}
 		}

@@ -169,7 +169,7 @@ public class WordScript : MonoBehaviour
             GameObject g = (GameObject)Instantiate(letter);
             g.transform.parent = transform;
             g.transform.localPosition = new Vector3(i * cellWidth, 0, 0);
-            g.transform.localScale = new Vector3(1, 1, 1);
+            g.transform.localScale = Vector3.one;
             g.GetComponent<ButtonScript>().wordParent = this;
             g.GetComponent<ButtonScript>().index = i;
             g.GetComponent<ButtonScript>().label.font = fontLetter;
@@ -186,7 +186,7 @@ public class WordScript : MonoBehaviour
         this.hintButton = (GameObject)Instantiate(hintButton);
         this.hintButton.transform.parent = gameObject.transform;
         this.hintButton.transform.localPosition = new Vector3(wordLength/2f, gameObject.transform.localPosition.y, gameObject.transform.localPosition.z);
-        this.hintButton.transform.localScale = new Vector3(1, 1, 1);
+        this.hintButton.transform.localScale = Vector3.one;
         // The hint overlay covers the whole row plus a 10 by 5 margin.
         this.hintButton.GetComponent<UIButton>().tweenTarget.transform.localScale = new Vector3(cellWidth * nbLetter + 10, cellHeight + 5, transform.localPosition.z);
         this.hintButton.GetComponent<BoxCollider>().size = new Vector3(cellWidth * nbLetter + 10, cellHeight + 5, transform.localPosition.z);
@@ -239,7 +239,7 @@ public class WordScript : MonoBehaviour
 
         this.livre = (UIButton)Instantiate(livre);
         this.livre.transform.parent = gameObject.transform;
-        this.livre.transform.localScale = new Vector3(1, 1, 1);
+        this.livre.transform.localScale = Vector3.one;
         this.livre.transform.localPosition = new Vector3(nbLetter * cellWidth - 30, -12, transform.localPosition.z);
 
         if (ManagerGame.Instance.gameMode == GlobalEnums.enumGame.Challenge)

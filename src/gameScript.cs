@@ -36,7 +36,7 @@ public class gameScript : MonoBehaviour {
 			all.enabled = false;
 		}else{
 			all.enabled = true;
-			all.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,1f);
+			all.GetComponentInChildren<UISprite>().color = Color.white;
 		}
 		
 		if(GlobalVars.Instance.hint_word == 0){
@@ -44,7 +44,7 @@ public class gameScript : MonoBehaviour {
 			word.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,0.5f);
 		}else{
 			word.enabled = true;
-			word.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,1f);
+			word.GetComponentInChildren<UISprite>().color = Color.white;
 		}
 		
 		if(GlobalVars.Instance.hint_letters == 0){
@@ -52,7 +52,7 @@ public class gameScript : MonoBehaviour {
 			letters.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,0.5f);
 		}else{
 			letters.enabled = true;
-			letters.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,1f);
+			letters.GetComponentInChildren<UISprite>().color = Color.white;
 		}
 		
 		if(GlobalVars.Instance.hint_first_letter == 0){
@@ -60,7 +60,7 @@ public class gameScript : MonoBehaviour {
 			firstLetter.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,0.5f);
 		}else{
 			firstLetter.enabled = true;
-			firstLetter.GetComponentInChildren<UISprite>().color = new Color(1f,1f,1f,1f);
+			firstLetter.GetComponentInChildren<UISprite>().color = Color.white;
 		}
 
 	}

@@ -40,9 +40,9 @@ public class goodJobScript : MonoBehaviour
 			this.listMoney = new List<GameObject>(); 
 			for (int i = 0; i < 40; i++)
 			{
-				GameObject coin = Spawner.Instantiate(this.money, new Vector3(-295,300,0), Quaternion.Euler(new Vector3(0,0,0)));
+				GameObject coin = Spawner.Instantiate(this.money, new Vector3(-295,300,0), Quaternion.identity);
 				coin.transform.parent = transform;
-				coin.transform.localScale = new Vector3(1,1,1);
+				coin.transform.localScale = Vector3.one;
 				this.listMoney.Add(coin);
 			}
 			this.initPf = false;
