@@ -205,7 +205,7 @@ public class BaseTextManager : MonoBehaviour
 						translation += line.Substring(0, line.Length - 1);
 						multilineString = false;
 					} else {
-						translation += line.Substring(0, line.Length);
+						translation += line;
 						multilineString = true;
 					}	
 				} else if (id != null && translation != null) {

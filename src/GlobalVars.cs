@@ -63,10 +63,10 @@ public class GlobalVars
     public static string int2String00000(int num)
     {
 
-        string temp = "00000";
-        string temp2 = num + "";
+        string zeros = "00000";
+        string digits = num + "";
 
-        return temp.Substring(0, temp.Length - temp2.Length) + temp2;
+        return zeros.Substring(0, zeros.Length - digits.Length) + digits;
 
     }
 
